@@ -35,6 +35,57 @@ public class MyAppManager : MonoBehaviour {
         StartCoroutine("AppLunch");
     }
 
+    /// <summary>
+    /// Loads the stories of Resources and of every story bundle (a missing or broken bundle is
+    /// skipped), drops duplicates, sorts them, hands them to MyAllStoryLoader and then starts the
+    /// cloud step, which takes the status on to FINISHED.
+    /// </summary>
+    IEnumerator AppLunch()
+    {
+        status = AppStatus.LOADING;
+
+        List<MyStoryBase> stories = GetAllStoriesIn_RESOURCES();
+        Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
+        List<string> paths = MyAssetBundleStorePath.GetAllHOOKED_TXT_PATH();
+        for (int i = 0; i < paths.Count; ++i)
+        {
+            WWW www = new WWW(paths[i]);
+            yield return www;
+
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                continue;
+            }
+            try
+            {
+                AssetBundle ab = www.assetBundle;
+                string[] names = ab.GetAllAssetNames();
+                for (int j = 0; j < names.Length; ++j)
+                {
+                    MyStoryBase s = names[j].EndsWith(".asset") ? ab.LoadAsset(names[j]) as MyStoryBase : null;
+                    if (s != null)
+                    {
+                        stories.Add(s);
+                        if (!bundles.ContainsKey(s.story_name))
+                        {
+                            bundles.Add(s.story_name, ab);
+                        }
+                    }
+                }
+            }
+            catch (System.Exception e)
+            {
+                Debug.Log(paths[i] + " skipped: " + e.Message);
+            }
+        }
+
+        stories = DeleteTheSame(stories);
+        stories = SortAllStories(stories);
+        MyAllStoryLoader.instance.InitStories(stories, bundles);
+
+        MyLeanCloud.instance.DownLoadAssetBundles();
+    }
+
     public bool guess_loader_init_flag = false;
     public bool short_horror_stories_init_flag = false;
 

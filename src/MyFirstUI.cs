@@ -45,7 +45,7 @@ public class MyFirstUI : MonoBehaviour
         int no_use = 1;
         // Settings must be loaded before first_open or the dates are read, so wait until the
         // status leaves NONE.
-        while (MyAppManager.instance.status == E_SETTINGS_STATUS.NONE)
+        while (MyAppManager.instance.status == AppStatus.NONE)
         {
             yield return null;
         }

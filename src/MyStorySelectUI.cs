@@ -89,7 +89,7 @@ public class MyStorySelectUI : MonoBehaviour
   {
     int no_use = 0;
     all_label.color = Color.red;
-    while (MyAppManager.instance.status == MyAppManager.APP_STATUS.LOADING)
+    while (MyAppManager.instance.status == AppStatus.LOADING)
     {
       yield return null;
     }
@@ -115,7 +115,7 @@ public class MyStorySelectUI : MonoBehaviour
     // resume.
     if (cur_story_name != string.Empty && asl.FIRST_NODE != null)
     {
-      if (asl.FIRST_NODE.story.story_type == MyStroyType.QUICK_READ)
+      if (asl.FIRST_NODE.story.story_type == MyStoryType.QUICK_READ)
       {
         Close();
         MyDialogControl.instance.OpenStory(asl.FIRST_NODE, 1);

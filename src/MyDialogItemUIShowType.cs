@@ -1,0 +1,6 @@
+public enum MyDialogItemUIShowType
+{
+    LEFT,
+    RIGHT,
+    CENTER
+}

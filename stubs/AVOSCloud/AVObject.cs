@@ -1,0 +1,50 @@
+// Stand-in for the LeanCloud SDK's AVObject: one row of a class (table), saved to the in-process store of AVClient.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Threading.Tasks;
+
+namespace AVOSCloud
+{
+	public class AVObject
+	{
+		internal Dictionary<string, object> data = new Dictionary<string, object>();
+
+		public AVObject(string className)
+		{
+			ClassName = className;
+		}
+
+		public string ClassName { get; private set; }
+
+		public string ObjectId { get; internal set; }
+
+		public object this[string key]
+		{
+			get
+			{
+				object v;
+				return data.TryGetValue(key, out v) ? v : null;
+			}
+			set { data[key] = value; }
+		}
+
+		// Numbers convert between types (a stored long reads as int); a missing key gives default(T).
+		public T Get<T>(string key)
+		{
+			object v = this[key];
+			if (v == null) return default(T);
+			if (v is T) return (T)v;
+			Type target = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+			return (T)Convert.ChangeType(v, target, CultureInfo.InvariantCulture);
+		}
+
+		// The fields are taken when called; the row is written on the thread pool.
+		public Task SaveAsync()
+		{
+			Dictionary<string, object> fields = new Dictionary<string, object>(data);
+			string id = ObjectId;
+			return Task.Run(() => { ObjectId = AVClient.Save(ClassName, id, fields); });
+		}
+	}
+}
