@@ -8,7 +8,7 @@ using System.Reflection;
 using AVOSCloud;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -37,7 +37,7 @@ static class Program
 		}
 	}
 
-	static void Run(string line)
+	public static void Run(string line)
 	{
 		string[] w = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return;

@@ -23,6 +23,10 @@ public static class Scene
 	public static void Build()
 	{
 		EngineLoop.Reset();
+		// A new scene is a new start of the app: the game's lazy singletons go with the old one.
+		foreach (Type t in Game.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (f.FieldType == t && !f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
 		AVClient.Reset();
 		Advertisement.Reset();
 		foreach (string member in Enum.GetNames(Game.GetType("ItemType")).Where(n => n != "EMPTY")) MakePrefab(member);
