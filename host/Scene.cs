@@ -85,7 +85,14 @@ public static class Scene
 			f.SetValue(c, a);
 		}
 		else if (f.FieldType == typeof(Transform)) f.SetValue(c, Child(f.Name, f.FieldType, parent));
-		else f.SetValue(c, c.gameObject.GetComponent(f.FieldType) ?? Child(f.Name, f.FieldType, parent));
+		else f.SetValue(c, c.gameObject.GetComponent(f.FieldType) ?? OnCard(c, f) ?? Child(f.Name, f.FieldType, parent));
+	}
+
+	// A card's panel is on the card's own object: main_info_panel on main_info_ui's.
+	static Component OnCard(Component c, FieldInfo f)
+	{
+		FieldInfo card = f.Name.Contains("_panel") ? c.GetType().GetField(f.Name.Replace("_panel", "_ui")) : null;
+		return card?.GetValue(c) is Component owner ? owner.gameObject.AddComponent(f.FieldType) : null;
 	}
 
 	// Screens and panels that the code opens start hidden.

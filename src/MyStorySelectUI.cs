@@ -115,6 +115,7 @@ public class MyStorySelectUI : MonoBehaviour
     // resume.
     if (cur_story_name != string.Empty && asl.FIRST_NODE != null)
     {
+      MyDialogControlBottomUI.instance.current_node = asl.FIRST_NODE;
       if (asl.FIRST_NODE.story.story_type == MyStoryType.QUICK_READ)
       {
         Close();
