@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
-		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
 
 		public void Play()
