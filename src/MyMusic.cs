@@ -18,6 +18,11 @@ public class MyMusic : MonoBehaviour
         chosen = scary_music;
     }
 
+    void Start()
+    {
+        AdjustMusic();
+    }
+
     public void PlayLove()
     {
         Choose(love_music);
