@@ -1,0 +1,211 @@
+using System;
+using System.IO;
+using System.Linq;
+using AVOSCloud;
+using UnityEngine;
+using Xunit;
+
+public class CloudAndWriterTests : GameTest
+{
+    const string Coffee = "Coffee at Nine";
+
+    // LeanCloud answers on the thread pool, which grows slowly on a machine with few cores.
+    static CloudAndWriterTests()
+    {
+        System.Threading.ThreadPool.SetMinThreads(8, 8);
+    }
+
+    static AVObject[] Rows(string table)
+    {
+        return new AVQuery<AVObject>(table).FindAsync().Result.ToArray();
+    }
+
+    // Runs frames until the condition holds, within bounds.
+    static void Step()
+    {
+        Run("wait 0.05");
+        System.Threading.Thread.Sleep(2);
+    }
+
+    static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 250 && !done(); i++) Step();
+        Assert.True(done());
+    }
+
+    static string File_(string name, string text)
+    {
+        string path = Path.Combine(save, name);
+        File.WriteAllText(path, text);
+        return path;
+    }
+
+    static void Cloud(string json)
+    {
+        AVClient.StoreFile = File_("cloud.json", json.Replace('\'', '"'));
+    }
+
+    static MyCurrentShowStoryStorage Story(string name)
+    {
+        MyCurrentShowStoryStorage s = new MyCurrentShowStoryStorage();
+        s.InitStory(name);
+        return s;
+    }
+
+    static string OpenChat()
+    {
+        return Run("wait 3", "MyStoryCategoryUI.OnChatClicked", "wait 1");
+    }
+
+    static string Tap(int n)
+    {
+        string s = "";
+        for (int i = 0; i < n; i++) s += Run("MyDialogControl.OnNextClicked", "wait 0.3");
+        return s;
+    }
+
+    static void Finished()
+    {
+        Until(() => MyAppManager.instance.status == AppStatus.FINISHED);
+    }
+
+    [Fact]
+    public void DailyPullPutsCloudCountsOnTheCards()
+    {
+        Cloud("{'ReadersAndLikes': [{'story_name': 'Coffee at Nine', 'readers_cnt': 12, 'likes_cnt': 3}]}");
+        Run("wait 3");
+        Until(() => Story(Coffee).read_users == 12);
+        Assert.Equal(3, Story(Coffee).liked_cnt);
+        // The cards were filled before the answer came: the next launch shows it.
+        Relaunch();
+        Assert.Contains("main_info_ui/story_readers_label: 3012", OpenChat());
+    }
+
+    static string Bundle(string name, bool jpg)
+    {
+        return File_(name + ".b", ("{'assets/s/" + name + ".asset': {'type': 'MyStorySingle', 'story_name': '" + name
+            + "', 'story_info': '', 'story_catagory': 'SCARY', 'story_type': 'SINGLE', 'items': [{'people': '', 'info': 'Boo.'}]}"
+            + (jpg ? ", 'assets/s/" + name + ".jpg': ''}" : "}")).Replace('\'', '"'));
+    }
+
+    static string[] Stories()
+    {
+        return Directory.GetFiles(Path.Combine(save, "STORIES")).Select(Path.GetFileName).ToArray();
+    }
+
+    [Fact]
+    public void OneNewStoryBundleIsDownloadedOnALaterLaunchAndShownOnTheNext()
+    {
+        string good = Bundle("Attic", true);
+        string rows = "";
+        string[][] list = { new[] { "off", good, "false" }, new[] { "../x", good, "true" }, new[] { "bad", File_("bad.b", "{"), "true" },
+            new[] { "odd", Bundle("Odd", false), "true" }, new[] { "Attic", good, "true" }, new[] { "Cellar", Bundle("Cellar", true), "true" } };
+        for (int i = 0; i < list.Length; i++)
+            rows += (i > 0 ? "," : "") + "{'story_name': '" + list[i][0] + "', 'story_url': '" + list[i][1] + "', 'story_id': " + i + ", 'story_valid': " + list[i][2] + "}";
+        Cloud("{'MyStories': [" + rows + "]}");
+        Run("wait 3");
+        Finished();
+        Assert.Empty(Stories());
+        Relaunch();
+        Run("wait 3");
+        Finished();
+        Assert.Equal(new[] { "Attic.assetbundle" }, Stories());
+        Assert.False(File.Exists(Path.Combine(save, "x.assetbundle")));
+        Relaunch();
+        Assert.Contains("story_name_label: Attic", OpenChat());
+    }
+
+    [Fact]
+    public void ReaderCountIsSentOncePerStory()
+    {
+        AVClient.StoreFile = Path.Combine(save, "cloud.json");
+        OpenChat();
+        Run("MyStorySelectUI.main_info_ui.OnClicked", "wait 1", "MyDialogControl.OnBackToSelectUIClicked", "wait 1",
+            "MyStorySelectUI.main_info_ui.OnClicked", "wait 1");
+        Until(() => Story(Coffee).is_reader_cnt_send);
+        Relaunch();
+        OpenChat();
+        Run("MyStorySelectUI.main_info_ui.OnClicked");
+        Finished();
+        // A second mission would be answered within these frames.
+        for (int i = 0; i < 20; i++) Step();
+        AVObject row = Rows("ReadersAndLikes").Single();
+        Assert.Equal(Coffee, row.Get<string>("story_name"));
+        Assert.Equal(1, row.Get<int>("readers_cnt"));
+        Assert.Equal(1, Story(Coffee).read_users);
+    }
+
+    [Fact]
+    public void LikeFromTheEndCardEndsInTheRowAndTheStorage()
+    {
+        Cloud("{'ReadersAndLikes': [{'story_name': 'Coffee at Nine', 'readers_cnt': 12, 'likes_cnt': 3}]}");
+        Run("wait 3");
+        Until(() => Story(Coffee).liked_cnt == 3);
+        OpenChat();
+        Run("MyStorySelectUI.main_info_ui.OnClicked", "wait 2");
+        Assert.Contains("_MyDialogItemEndUI(Clone)/liked_cnt_label: 353", Tap(11));
+        Assert.Contains("liked_cnt_label: 354", Run("MyDialogControl.all_dialog_uis[11].OnLikeClicked", "screen"));
+        Until(() => Story(Coffee).liked);
+        Assert.Equal(4, Story(Coffee).liked_cnt);
+        Assert.Equal(4, Rows("ReadersAndLikes").Single().Get<int>("likes_cnt"));
+    }
+
+    [Fact]
+    public void StoryNotificationsBringTheNextTwoLinesAndTheDayHint()
+    {
+        var n = AndroidNotificationManager.Instance.scheduled;
+        n.Clear();
+        OpenChat();
+        Run("MyStorySelectUI.main_info_ui.OnClicked", "wait 2");
+        Assert.Equal("Coffee at Nine: Mia: Hi, is this table taken?\nLeo: It was waiting for you, I think. 86400",
+            n.Single().title + ": " + n[0].message + " " + n[0].seconds);
+        Tap(10);
+        Assert.Equal(new[] { "Coffee at Nine: She orders two. 86400", "New stories: Your next scary story is waiting. 86400" },
+            n.Select(x => x.title + ": " + x.message + " " + x.seconds));
+        // The next story, read up to the reading lock: due when the lock ends.
+        Run("MyDialogControlBottomUI.OnClicked", "wait 1", "MyStorySelectUI.main_info_ui.OnClicked", "wait 2",
+            "set MyDialogControl.lines " + (MyAd.instance.GetLinesCnt() - 1));
+        Run("MyDialogControl.OnNextClicked", "wait 1");
+        var next = n.Single(x => x.title == "The Night Shift");
+        Assert.Equal("Nurse Kim: Ward six, who is this?\nCaller: I am in bed twelve. I am cold.", next.message);
+        Assert.InRange(next.seconds, 290, 300);
+    }
+
+    [Fact]
+    public void GuessChapterAsksLeaveAndSchedulesItsLastLine()
+    {
+        var n = AndroidNotificationManager.Instance.scheduled;
+        n.Clear();
+        PlayerPrefs.SetInt("guess_the_pics_key", 2);
+        string s = Run("wait 3", "MyStoryCategoryUI.OnGuessThePicsClicked", "wait 2");
+        for (int i = 0; i < 5; i++) s += Run("MyGuessThePicsUI.OnNextInfoClicked", "wait 0.5");
+        Assert.Contains("[dialog] Notifications: Allow notifications?", s + Run("wait 1"));
+        Assert.Equal("Guess the pictures: Can you solve more riddles to light up this place? 86400",
+            n.Single().title + ": " + n[0].message + " " + n[0].seconds);
+    }
+
+    [Fact]
+    public void WriterKeepsTheDraftSendsItAndDeletesIt()
+    {
+        AVClient.StoreFile = Path.Combine(save, "cloud.json");
+        Run("wait 3", "MyStoryCategoryUI.OnWriteClicked", "wait 1", "set MyWriteStoryUI.title_input.value My Tale",
+            "set MyWriteStoryUI.content_input.value It was dark.", "MyWriteStoryUI.OnBackClicked", "wait 1");
+        Assert.True(MyStoryCategoryUI.instance.Container.gameObject.activeSelf);
+        Relaunch();
+        string s = Run("wait 3", "MyStoryCategoryUI.OnWriteClicked", "wait 1");
+        Assert.Contains("title_input/label: My Tale", s);
+        Assert.Equal("It was dark.", MyWriteStoryUI.instance.content_input.value);
+        Run("MyWriteStoryUI.OnSendStoryClicked");
+        Until(() => Rows("WriteStories").Length == 1);
+        Assert.Equal("My Tale|It was dark.", Rows("WriteStories")[0].Get<string>("title") + "|" + Rows("WriteStories")[0].Get<string>("content"));
+        Run("MyWriteStoryUI.OnDeleteStoriesClicked");
+        Assert.True(MyWriteStoryUI.instance.delete_queren_ui.gameObject.activeSelf);
+        s = Run("MyWriteStoryUI.OnQuerenDeleteStories", "wait 0.5");
+        Assert.Contains("title_input/label: Story Name", s);
+        Assert.Contains("content_label: Story Content", s);
+        Assert.False(MyWriteLittleStory_Cunchu.GetCurrentWritingStory().valid);
+        Run("MyWriteStoryUI.OnBackClicked", "wait 1");
+        Assert.False(MyWriteStoryUI.instance.Container.gameObject.activeSelf);
+        Assert.True(MyStoryCategoryUI.instance.Container.gameObject.activeSelf);
+    }
+}
