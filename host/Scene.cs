@@ -38,6 +38,8 @@ public static class Scene
 			return go;
 		}).ToArray();
 		foreach (GameObject go in scene) go.SetActive(true);
+		// The writer's text field shows its text in content_label, as in the screen's prefab.
+		MyWriteStoryUI.instance.content_input.label = MyWriteStoryUI.instance.content_label;
 	}
 
 	// Outside the scene and inactive: the pool clones them.

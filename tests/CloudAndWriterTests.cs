@@ -9,12 +9,6 @@ public class CloudAndWriterTests : GameTest
 {
     const string Coffee = "Coffee at Nine";
 
-    // LeanCloud answers on the thread pool, which grows slowly on a machine with few cores.
-    static CloudAndWriterTests()
-    {
-        System.Threading.ThreadPool.SetMinThreads(8, 8);
-    }
-
     static AVObject[] Rows(string table)
     {
         return new AVQuery<AVObject>(table).FindAsync().Result.ToArray();
@@ -154,7 +148,6 @@ public class CloudAndWriterTests : GameTest
     public void StoryNotificationsBringTheNextTwoLinesAndTheDayHint()
     {
         var n = AndroidNotificationManager.Instance.scheduled;
-        n.Clear();
         OpenChat();
         Run("MyStorySelectUI.main_info_ui.OnClicked", "wait 2");
         Assert.Equal("Coffee at Nine: Mia: Hi, is this table taken?\nLeo: It was waiting for you, I think. 86400",
@@ -175,7 +168,6 @@ public class CloudAndWriterTests : GameTest
     public void GuessChapterAsksLeaveAndSchedulesItsLastLine()
     {
         var n = AndroidNotificationManager.Instance.scheduled;
-        n.Clear();
         PlayerPrefs.SetInt("guess_the_pics_key", 2);
         string s = Run("wait 3", "MyStoryCategoryUI.OnGuessThePicsClicked", "wait 2");
         for (int i = 0; i < 5; i++) s += Run("MyGuessThePicsUI.OnNextInfoClicked", "wait 0.5");

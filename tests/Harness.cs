@@ -15,6 +15,8 @@ public abstract class GameTest
 
     static GameTest()
     {
+        // LeanCloud answers on the thread pool, which grows slowly on a machine with few cores.
+        System.Threading.ThreadPool.SetMinThreads(8, 8);
         Application.persistentDataPath = save;
     }
 
