@@ -46,18 +46,6 @@ public class CloudAndWriterTests : GameTest
         return s;
     }
 
-    static string OpenChat()
-    {
-        return Run("wait 3", "MyStoryCategoryUI.OnChatClicked", "wait 1");
-    }
-
-    static string Tap(int n)
-    {
-        string s = "";
-        for (int i = 0; i < n; i++) s += Run("MyDialogControl.OnNextClicked", "wait 0.3");
-        return s;
-    }
-
     static void Finished()
     {
         Until(() => MyAppManager.instance.status == AppStatus.FINISHED);

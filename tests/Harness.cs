@@ -48,6 +48,34 @@ public abstract class GameTest
     }
 
     /// <summary>
+    /// Launches and opens the chat stories' card browser.
+    /// </summary>
+    protected static string OpenChat()
+    {
+        return Run("wait 3", "MyStoryCategoryUI.OnChatClicked", "wait 1");
+    }
+
+    /// <summary>
+    /// Taps the chat reader the given number of times, past its cooldown each time.
+    /// </summary>
+    protected static string Tap(int times)
+    {
+        string printed = "";
+        for (int i = 0; i < times; i++) printed += Run("MyDialogControl.OnNextClicked", "wait 0.3");
+        return printed;
+    }
+
+    /// <summary>
+    /// How many children of a list's parent are shown.
+    /// </summary>
+    protected static int Active(Transform t)
+    {
+        int n = 0;
+        for (int i = 0; i < t.childCount; i++) if (t.GetChild(i).gameObject.activeSelf) n++;
+        return n;
+    }
+
+    /// <summary>
     /// Starts the app again on the same save folder, as a later launch.
     /// </summary>
     protected static void Relaunch()

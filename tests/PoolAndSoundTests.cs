@@ -3,13 +3,6 @@ using Xunit;
 
 public class PoolAndSoundTests : GameTest
 {
-    internal static int Active(Transform t)
-    {
-        int n = 0;
-        for (int i = 0; i < t.childCount; i++) if (t.GetChild(i).gameObject.activeSelf) n++;
-        return n;
-    }
-
     [Fact]
     public void ScreensRebuildAndReturnTheirPooledItems()
     {

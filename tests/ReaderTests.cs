@@ -21,24 +21,12 @@ public class ReaderTests : GameTest
         return Private<List<MyDialogItemUI>>(MyDialogControl.instance, "all_dialog_uis");
     }
 
-    static int ActiveChildren(Transform t)
-    {
-        return Enumerable.Range(0, t.childCount).Count(i => t.GetChild(i).gameObject.activeSelf);
-    }
-
-    static string Tap(int times)
-    {
-        string printed = "";
-        for (int i = 0; i < times; i++) printed += Run("MyDialogControl.OnNextClicked", "wait 0.3");
-        return printed;
-    }
-
     /// <summary>
     /// Opens the chat browser and the story of the card that shows the given name.
     /// </summary>
     static void OpenCard(string name)
     {
-        Run("wait 3", "MyStoryCategoryUI.OnChatClicked", "wait 1");
+        OpenChat();
         MyStoryNode n = MyAllStoryLoader.instance.FIRST_NODE;
         while (n.story.story_name != name) n = n.next;
         MyStorySelectUI.instance.main_info_ui.story_node = n;
@@ -70,7 +58,7 @@ public class ReaderTests : GameTest
     [Fact]
     public void CardBrowserFiltersNewAndReadingAndSaysWhenAListIsEmpty()
     {
-        Run("wait 3", "MyStoryCategoryUI.OnChatClicked", "wait 1");
+        OpenChat();
         Assert.Contains("[dialog] No Reading Stories!", Run("MyStorySelectUI.OnReadingClicked", "wait 1"));
         Run("MyStorySelectUI.main_info_ui.OnClicked", "wait 2", "MyDialogControl.OnBackToSelectUIClicked", "wait 1");
         string screen = Run("MyStorySelectUI.OnReadingClicked", "wait 1");
@@ -112,14 +100,14 @@ public class ReaderTests : GameTest
         printed = Run("MyDialogControlBottomUI.OnClicked", "wait 1");
         Assert.Contains("main_info_ui/story_name_label: The Night Shift", printed);
         Assert.Contains("slide_info_ui_top/jindu_label: 100%", printed);
-        Assert.Equal(0, ActiveChildren(MyDialogControl.instance.dialog_parent));
+        Assert.Equal(0, Active(MyDialogControl.instance.dialog_parent));
     }
 
     [Fact]
     public void TheEpisodeListOpensAnEpisodeWhoseEndOffersTheNextOne()
     {
         Run("wait 3", "MyStoryCategoryUI.OnChatClicked", "wait 1", "MyStorySelectUI.slide_info_ui_top.OnPartSelectUIClicked", "wait 1");
-        Assert.Equal(2, ActiveChildren(MyStoryPartControlUI.instance.items_parent));
+        Assert.Equal(2, Active(MyStoryPartControlUI.instance.items_parent));
         Run("MyStoryPartControlUI.all_parts_uis[0].OnClicked", "wait 2");
         Assert.Equal("The Well Part 1", MyCurrentShowStory.instance.mcsss.cur_story_name);
         Assert.True(MyMusic.instance.scary_music.isPlaying);

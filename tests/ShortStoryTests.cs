@@ -3,7 +3,7 @@ using Xunit;
 
 public class ShortStoryTests : GameTest
 {
-    static int Listed() => PoolAndSoundTests.Active(MyShortStorySelectUI.instance.items_parent);
+    static int Listed() => Active(MyShortStorySelectUI.instance.items_parent);
 
     static string OpenList() => Run("wait 3", "MyStoryCategoryUI.OnScaryClicked", "wait 2");
 
@@ -43,7 +43,7 @@ public class ShortStoryTests : GameTest
         string s = Run("MyShortStorySelectUI.all_parts_uis[0].OnClicked", "wait 2");
         Assert.Contains("_MyLittleStoryItemUI(Clone)/dialog_info: I bought the mirror at a yard sale for two dollars.", s);
         Assert.Contains("_MyLittleStoryEnderItemUI(Clone)/is_favourite_label: Add to Favorites", s);
-        Assert.Equal(21, PoolAndSoundTests.Active(MyLittleStoriesControlUI.instance.dialog_parent));
+        Assert.Equal(21, Active(MyLittleStoriesControlUI.instance.dialog_parent));
         Run("scroll MyLittleStoriesControlUI.panel 100", "wait 1");
         Assert.InRange(MyShortItemUI.getStoryJindu("001 The Mirror"), 0.2f, 0.3f);
         Assert.Contains("story_jindu_label: 26%", Run("MyLittleStoriesControlUI.Close", "wait 1"));

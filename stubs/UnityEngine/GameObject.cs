@@ -47,10 +47,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return components.Find(type.IsInstanceOfType); }
 
-		public T GetComponent<T>()
-		{
-			foreach (Component c in components) if (c is T t) return t;
-			return default(T);
-		}
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for Unity's WWW: file:// URLs and plain paths are read from disk at once; any other scheme fails.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -23,7 +22,6 @@ namespace UnityEngine
 		public float progress { get { return 1f; } }
 		public byte[] bytes { get; }
 		public string error { get; }
-		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
 
 		public AssetBundle assetBundle
 		{
