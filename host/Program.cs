@@ -10,7 +10,9 @@ using UnityEngine;
 
 public static class Program
 {
+	// A path reaches any field, as the scene names its objects; a tap or a typed value reaches public members only.
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+	const BindingFlags Public = BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly;
 
 	static void Main(string[] args)
 	{
@@ -37,7 +39,13 @@ public static class Program
 		}
 	}
 
+	// On the loop, as the engine's main thread: what a handler attaches with ContinueWith runs between frames.
 	public static void Run(string line)
+	{
+		EngineLoop.Execute(() => Command(line));
+	}
+
+	static void Command(string line)
 	{
 		string[] w = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return;
@@ -73,7 +81,7 @@ public static class Program
 				string[] p = rest.Split(' ', 2);
 				int dot = p[0].LastIndexOf('.');
 				object target = Resolve(p[0].Substring(0, dot));
-				MemberInfo m = Member(target.GetType(), p[0].Substring(dot + 1));
+				MemberInfo m = Member(target.GetType(), p[0].Substring(dot + 1), Public);
 				if (m is FieldInfo f) f.SetValue(target, Convert(p.Length > 1 ? p[1] : "", f.FieldType));
 				else ((PropertyInfo)m).SetValue(target, Convert(p.Length > 1 ? p[1] : "", ((PropertyInfo)m).PropertyType));
 				break;
@@ -88,18 +96,18 @@ public static class Program
 		for (int i = 0; i < n; i++) EngineLoop.RunFrame();
 	}
 
-	// As a tap on a button: args are converted to the parameter types, missing optional ones take their defaults.
+	// As a tap on a button, a public handler of the game's: args are converted to the parameter types (a component's is
+	// a scene path), missing optional ones take their defaults.
 	static void Call(string path, string rest)
 	{
 		int dot = path.LastIndexOf('.');
 		object target = Resolve(path.Substring(0, dot));
 		string name = path.Substring(dot + 1);
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-			foreach (MethodInfo mi in t.GetMethods(Any).Where(x => x.Name == name))
+		for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			foreach (MethodInfo mi in t.GetMethods(Public).Where(x => x.Name == name))
 			{
 				ParameterInfo[] ps = mi.GetParameters();
-				// The last argument takes the rest of the line.
-				string[] given = rest.Length == 0 ? new string[0] : rest.Split(' ', Math.Max(ps.Length, 1), StringSplitOptions.RemoveEmptyEntries);
+				string[] given = Words(rest, ps.Length);
 				if (given.Length > ps.Length || ps.Skip(given.Length).Any(x => !x.IsOptional)) continue;
 				mi.Invoke(target, ps.Select((x, i) => i < given.Length ? Convert(given[i], x.ParameterType) : x.DefaultValue).ToArray());
 				return;
@@ -117,7 +125,7 @@ public static class Program
 		foreach (string part in parts.Skip(1))
 		{
 			int b = part.IndexOf('[');
-			MemberInfo m = Member(o.GetType(), b < 0 ? part : part.Substring(0, b));
+			MemberInfo m = Member(o.GetType(), b < 0 ? part : part.Substring(0, b), Any);
 			o = m is FieldInfo f ? f.GetValue(o) : ((PropertyInfo)m).GetValue(o);
 			if (b >= 0) o = ((IList)o)[int.Parse(part.Substring(b + 1, part.Length - b - 2))];
 			if (o == null) throw new NullReferenceException(part + " is null in " + path);
@@ -125,23 +133,38 @@ public static class Program
 		return o;
 	}
 
-	static MemberInfo Member(Type type, string name)
+	static MemberInfo Member(Type type, string name, BindingFlags flags)
 	{
 		for (Type t = type; t != null; t = t.BaseType)
 		{
-			MemberInfo m = (MemberInfo)t.GetField(name, Any) ?? t.GetProperty(name, Any);
+			MemberInfo m = (MemberInfo)t.GetField(name, flags) ?? t.GetProperty(name, flags);
 			if (m != null) return m;
 		}
 		throw new MissingMemberException(type.Name + " has no " + name);
 	}
 
+	// Words split at spaces, a word in double quotes may hold them; the last of n takes the rest of the line.
+	static string[] Words(string rest, int n)
+	{
+		var words = new System.Collections.Generic.List<string>();
+		for (rest = rest.Trim(); rest.Length > 0; rest = rest.Trim())
+		{
+			int end = rest[0] == '"' ? rest.IndexOf('"', 1) : words.Count == n - 1 ? -1 : rest.IndexOf(' ');
+			if (end < 0) end = rest.Length;
+			words.Add(rest[0] == '"' ? rest.Substring(1, end - 1) : rest.Substring(0, end));
+			rest = rest.Substring(Math.Min(end + 1, rest.Length));
+		}
+		return words.ToArray();
+	}
+
 	static object Convert(string s, Type t)
 	{
 		if (t == typeof(string)) return s;
+		if (typeof(Component).IsAssignableFrom(t)) return Resolve(s);
 		return t.IsEnum ? Enum.Parse(t, s) : System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}
 
-	// Every visible label, sprite and texture of the objects active in the hierarchy, then "--".
+	// Every visible label, sprite and texture of the objects active in the hierarchy and each shown screen or panel, then "--".
 	static void PrintScreen()
 	{
 		foreach (GameObject g in EngineLoop.Roots.ToArray()) Print(g, g.name);
@@ -151,6 +174,7 @@ public static class Program
 	static void Print(GameObject g, string path)
 	{
 		if (!g.activeInHierarchy) return;
+		if (g.name == "Container" || g.name.EndsWith("_trans")) Console.WriteLine("panel " + path);
 		foreach (Component c in g.components)
 		{
 			if (c is UILabel l && !string.IsNullOrEmpty(l.text) && l.alpha > 0f) Console.WriteLine("label " + path + ": " + l.text);

@@ -38,8 +38,11 @@ public static class Scene
 			return go;
 		}).ToArray();
 		foreach (GameObject go in scene) go.SetActive(true);
-		// The writer's text field shows its text in content_label, as in the screen's prefab.
+		// The writer's text field and the short-story reader's text list show their text in content_label, as in the
+		// screens' prefabs; the store page's id is a placeholder.
 		MyWriteStoryUI.instance.content_input.label = MyWriteStoryUI.instance.content_label;
+		MYReadShortStoryUI.instance.text_list.textLabel = MYReadShortStoryUI.instance.content_label;
+		MyDebugSettings.instance.app_id = "docs.example.app";
 	}
 
 	// Outside the scene and inactive: the pool clones them.

@@ -14,19 +14,6 @@ public class CloudAndWriterTests : GameTest
         return new AVQuery<AVObject>(table).FindAsync().Result.ToArray();
     }
 
-    // Runs frames until the condition holds, within bounds.
-    static void Step()
-    {
-        Run("wait 0.05");
-        System.Threading.Thread.Sleep(2);
-    }
-
-    static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 250 && !done(); i++) Step();
-        Assert.True(done());
-    }
-
     static string File_(string name, string text)
     {
         string path = Path.Combine(save, name);
@@ -48,7 +35,7 @@ public class CloudAndWriterTests : GameTest
 
     static void Finished()
     {
-        Until(() => MyAppManager.instance.status == AppStatus.FINISHED);
+        Assert.Equal(AppStatus.FINISHED, MyAppManager.instance.status);
     }
 
     [Fact]
@@ -56,7 +43,7 @@ public class CloudAndWriterTests : GameTest
     {
         Cloud("{'ReadersAndLikes': [{'story_name': 'Coffee at Nine', 'readers_cnt': 12, 'likes_cnt': 3}]}");
         Run("wait 3");
-        Until(() => Story(Coffee).read_users == 12);
+        Assert.Equal(12, Story(Coffee).read_users);
         Assert.Equal(3, Story(Coffee).liked_cnt);
         // The cards were filled before the answer came: the next launch shows it.
         Relaunch();
@@ -85,11 +72,12 @@ public class CloudAndWriterTests : GameTest
         for (int i = 0; i < list.Length; i++)
             rows += (i > 0 ? "," : "") + "{'story_name': '" + list[i][0] + "', 'story_url': '" + list[i][1] + "', 'story_id': " + i + ", 'story_valid': " + list[i][2] + "}";
         Cloud("{'MyStories': [" + rows + "]}");
-        Run("wait 3");
+        // The cloud step pauses 4 s after the counts; one wait sees the download through.
+        Run("wait 6");
         Finished();
         Assert.Empty(Stories());
         Relaunch();
-        Run("wait 3");
+        Run("wait 6");
         Finished();
         Assert.Equal(new[] { "Attic.assetbundle" }, Stories());
         Assert.False(File.Exists(Path.Combine(save, "x.assetbundle")));
@@ -104,13 +92,11 @@ public class CloudAndWriterTests : GameTest
         OpenChat();
         Run("MyStorySelectUI.main_info_ui.OnClicked", "wait 1", "MyDialogControl.OnBackToSelectUIClicked", "wait 1",
             "MyStorySelectUI.main_info_ui.OnClicked", "wait 1");
-        Until(() => Story(Coffee).is_reader_cnt_send);
+        Assert.True(Story(Coffee).is_reader_cnt_send);
         Relaunch();
         OpenChat();
-        Run("MyStorySelectUI.main_info_ui.OnClicked");
+        Run("MyStorySelectUI.main_info_ui.OnClicked", "wait 1");
         Finished();
-        // A second mission would be answered within these frames.
-        for (int i = 0; i < 20; i++) Step();
         AVObject row = Rows("ReadersAndLikes").Single();
         Assert.Equal(Coffee, row.Get<string>("story_name"));
         Assert.Equal(1, row.Get<int>("readers_cnt"));
@@ -121,13 +107,12 @@ public class CloudAndWriterTests : GameTest
     public void LikeFromTheEndCardEndsInTheRowAndTheStorage()
     {
         Cloud("{'ReadersAndLikes': [{'story_name': 'Coffee at Nine', 'readers_cnt': 12, 'likes_cnt': 3}]}");
-        Run("wait 3");
-        Until(() => Story(Coffee).liked_cnt == 3);
         OpenChat();
         Run("MyStorySelectUI.main_info_ui.OnClicked", "wait 2");
         Assert.Contains("_MyDialogItemEndUI(Clone)/liked_cnt_label: 353", Tap(11));
         Assert.Contains("liked_cnt_label: 354", Run("MyDialogControl.all_dialog_uis[11].OnLikeClicked", "screen"));
-        Until(() => Story(Coffee).liked);
+        Run("wait 0.1");
+        Assert.True(Story(Coffee).liked);
         Assert.Equal(4, Story(Coffee).liked_cnt);
         Assert.Equal(4, Rows("ReadersAndLikes").Single().Get<int>("likes_cnt"));
     }
@@ -144,8 +129,8 @@ public class CloudAndWriterTests : GameTest
         Assert.Equal(new[] { "Coffee at Nine: She orders two. 86400", "New stories: Your next scary story is waiting. 86400" },
             n.Select(x => x.title + ": " + x.message + " " + x.seconds));
         // The next story, read up to the reading lock: due when the lock ends.
-        Run("MyDialogControlBottomUI.OnClicked", "wait 1", "MyStorySelectUI.main_info_ui.OnClicked", "wait 2",
-            "set MyDialogControl.lines " + (MyAd.instance.GetLinesCnt() - 1));
+        Run("MyDialogControlBottomUI.OnClicked", "wait 1", "MyStorySelectUI.main_info_ui.OnClicked", "wait 2");
+        SetLinesRead(MyAd.instance.GetLinesCnt() - 1);
         Run("MyDialogControl.OnNextClicked", "wait 1");
         var next = n.Single(x => x.title == "The Night Shift");
         Assert.Equal("Nurse Kim: Ward six, who is this?\nCaller: I am in bed twelve. I am cold.", next.message);
@@ -175,8 +160,9 @@ public class CloudAndWriterTests : GameTest
         string s = Run("wait 3", "MyStoryCategoryUI.OnWriteClicked", "wait 1");
         Assert.Contains("title_input/label: My Tale", s);
         Assert.Equal("It was dark.", MyWriteStoryUI.instance.content_input.value);
+        // Sent at once: in the store file before the run could end.
         Run("MyWriteStoryUI.OnSendStoryClicked");
-        Until(() => Rows("WriteStories").Length == 1);
+        Assert.Contains("It was dark.", File.ReadAllText(Path.Combine(save, "cloud.json")));
         Assert.Equal("My Tale|It was dark.", Rows("WriteStories")[0].Get<string>("title") + "|" + Rows("WriteStories")[0].Get<string>("content"));
         Run("MyWriteStoryUI.OnDeleteStoriesClicked");
         Assert.True(MyWriteStoryUI.instance.delete_queren_ui.gameObject.activeSelf);

@@ -15,8 +15,6 @@ public abstract class GameTest
 
     static GameTest()
     {
-        // LeanCloud answers on the thread pool, which grows slowly on a machine with few cores.
-        System.Threading.ThreadPool.SetMinThreads(8, 8);
         Application.persistentDataPath = save;
     }
 
@@ -73,6 +71,15 @@ public abstract class GameTest
         int n = 0;
         for (int i = 0; i < t.childCount; i++) if (t.GetChild(i).gameObject.activeSelf) n++;
         return n;
+    }
+
+    /// <summary>
+    /// Sets the chat reader's private count of lines read, which only reading that far reaches.
+    /// </summary>
+    protected static void SetLinesRead(int n)
+    {
+        typeof(MyDialogControl).GetField("lines", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .SetValue(MyDialogControl.instance, n);
     }
 
     /// <summary>

@@ -130,7 +130,7 @@ public class ReaderTests : GameTest
     public void TheReadingLockRefusesTapsUntilARewardedAdIsWatched()
     {
         OpenCard("Coffee at Nine");
-        Run("set MyDialogControl.lines 99");
+        SetLinesRead(99);
         Assert.Contains("MYIAPUI/Container/count_down_label: 04:5", Tap(1) + Run("wait 1"));
         Assert.InRange(AndroidNotificationManager.Instance.scheduled.Last().seconds, 290, 300);
         Assert.Single(Bubbles());

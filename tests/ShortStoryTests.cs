@@ -82,15 +82,13 @@ public class ShortStoryTests : GameTest
     {
         OpenList();
         MyShortItemUI item = MyShortStorySelectUI.instance.items_parent.GetChild(0).GetComponent<MyShortItemUI>();
-        MYReadShortStoryUI.instance.ShowStory("001 The Mirror", item);
-        Assert.Equal("[FF9900FF][b]The Mirror[/b][-]", MYReadShortStoryUI.instance.text_list.lines[1]);
-        Assert.StartsWith("I bought the mirror", MYReadShortStoryUI.instance.text_list.lines[4]);
-        Run("wait 1", "set MYReadShortStoryUI.text_list.scrollValue 0.5", "wait 1", "MYReadShortStoryUI.Close", "wait 1");
+        string show = "MYReadShortStoryUI.ShowStory \"001 The Mirror\" MyShortStorySelectUI.all_parts_uis[0]";
+        Assert.Contains("content_label: \n[FF9900FF][b]The Mirror[/b][-]\n\n\nI bought the mirror", Run(show, "wait 1"));
+        Run("set MYReadShortStoryUI.text_list.scrollValue 0.5", "wait 1", "MYReadShortStoryUI.Close", "wait 1");
         Assert.Equal(0.5f, MyShortItemUI.getStoryJindu("001 The Mirror"));
         Assert.Equal("50%", item.story_jindu_label.text);
         Assert.Empty(MYReadShortStoryUI.instance.text_list.lines);
-        MYReadShortStoryUI.instance.ShowStory("001 The Mirror", item);
-        Run("wait 1");
+        Run(show, "wait 1");
         Assert.Equal(0.5f, MYReadShortStoryUI.instance.text_list.scrollValue);
     }
 }

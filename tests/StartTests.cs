@@ -61,7 +61,7 @@ public class StartTests : GameTest
         Assert.True(Set.music_info.isTrue && Set.sound_effects_info.isTrue);
 
         o = Run("MyStoryCategoryUI.OnEmailClicked", "MyStoryCategoryUI.OnRateClicked");
-        Assert.Contains("[store]", o);
+        Assert.Contains("[store] docs.example.app", o);
         Assert.True(Set.rate_info.isTrue);
         o = Run("MyTermAndHelpUI.OnPrivacyClicked", "MyTermAndHelpUI.OnHelpClicked");
         Assert.Contains("[url] http://docs.example/privacy.html", o);
@@ -74,6 +74,23 @@ public class StartTests : GameTest
         MYIAPUI iap = MYIAPUI.instance;
         Assert.True(On(iap.Container));
         Assert.False(On(iap.next_story_trans) || On(iap.ad_trans));
+    }
+
+    [Fact]
+    public void TypedCommandsReachPublicHandlersAndValuesOnly()
+    {
+        Run("wait 3");
+        Assert.Throws<MissingMemberException>(() => Run("set MyAd._RewardedVideoLoaded True"));
+        Assert.Throws<MissingMethodException>(() => Run("MyAd.HandleShowResult Finished"));
+    }
+
+    [Fact]
+    public void ScreenNamesTheShownScreensAndPanels()
+    {
+        string s = Run("wait 3", "MyStoryCategoryUI.OnVipClicked", "wait 1");
+        Assert.Contains("panel MYIAPUI/Container\n", s);
+        Assert.DoesNotContain("Buying_trans", s);
+        Assert.Contains("panel MYIAPUI/Container/Buying_trans\n", Run("MYIAPUI.OnWeekClicked", "screen"));
     }
 
     [Fact]

@@ -18,7 +18,6 @@ namespace AVOSCloud
 			Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping
 		};
 
-		private static readonly object sync = new object();
 		private static Dictionary<string, List<Dictionary<string, object>>> tables = new Dictionary<string, List<Dictionary<string, object>>>();
 		private static bool loaded;
 		private static string storeFile;
@@ -27,13 +26,13 @@ namespace AVOSCloud
 		// Naming another file empties the tables so that they are read from it.
 		public static string StoreFile
 		{
-			get { lock (sync) return storeFile; }
-			set { lock (sync) { if (storeFile != value) { storeFile = value; Clear(); } } }
+			get { return storeFile; }
+			set { if (storeFile != value) { storeFile = value; Clear(); } }
 		}
 
 		public static void Reset()
 		{
-			lock (sync) Clear();
+			Clear();
 		}
 
 		private static void Clear()
@@ -44,49 +43,43 @@ namespace AVOSCloud
 
 		internal static List<AVObject> Find(string className, List<KeyValuePair<string, object>> filters, string orderKey)
 		{
-			lock (sync)
+			IEnumerable<Dictionary<string, object>> rows = Table(className)
+				.Where(row => filters.All(f => { object v; return row.TryGetValue(f.Key, out v) && ValueEquals(v, f.Value); }));
+			if (orderKey != null)
 			{
-				IEnumerable<Dictionary<string, object>> rows = Table(className)
-					.Where(row => filters.All(f => { object v; return row.TryGetValue(f.Key, out v) && ValueEquals(v, f.Value); }));
-				if (orderKey != null)
-				{
-					rows = rows.OrderBy(row => { object v; row.TryGetValue(orderKey, out v); return v; }, Comparer<object>.Create(CompareValues));
-				}
-				List<AVObject> result = new List<AVObject>();
-				foreach (Dictionary<string, object> row in rows)
-				{
-					AVObject o = new AVObject(className);
-					foreach (KeyValuePair<string, object> kv in row)
-					{
-						if (kv.Key == ID_KEY) o.ObjectId = (string)kv.Value;
-						else o.data[kv.Key] = kv.Value;
-					}
-					result.Add(o);
-				}
-				return result;
+				rows = rows.OrderBy(row => { object v; row.TryGetValue(orderKey, out v); return v; }, Comparer<object>.Create(CompareValues));
 			}
+			List<AVObject> result = new List<AVObject>();
+			foreach (Dictionary<string, object> row in rows)
+			{
+				AVObject o = new AVObject(className);
+				foreach (KeyValuePair<string, object> kv in row)
+				{
+					if (kv.Key == ID_KEY) o.ObjectId = (string)kv.Value;
+					else o.data[kv.Key] = kv.Value;
+				}
+				result.Add(o);
+			}
+			return result;
 		}
 
 		// Updates the row with that id (the given fields replace theirs) or inserts a new row; returns its id.
 		internal static string Save(string className, string objectId, Dictionary<string, object> fields)
 		{
-			lock (sync)
+			List<Dictionary<string, object>> table = Table(className);
+			Dictionary<string, object> row = objectId == null ? null : table.FirstOrDefault(r => Equals(r[ID_KEY], objectId));
+			if (row == null)
 			{
-				List<Dictionary<string, object>> table = Table(className);
-				Dictionary<string, object> row = objectId == null ? null : table.FirstOrDefault(r => Equals(r[ID_KEY], objectId));
-				if (row == null)
-				{
-					row = new Dictionary<string, object>();
-					row[ID_KEY] = objectId ?? Guid.NewGuid().ToString("N").Substring(0, 24);
-					table.Add(row);
-				}
-				foreach (KeyValuePair<string, object> kv in fields) row[kv.Key] = kv.Value;
-				if (storeFile != null)
-				{
-					File.WriteAllText(storeFile, JsonSerializer.Serialize(tables, jsonOptions));
-				}
-				return (string)row[ID_KEY];
+				row = new Dictionary<string, object>();
+				row[ID_KEY] = objectId ?? Guid.NewGuid().ToString("N").Substring(0, 24);
+				table.Add(row);
 			}
+			foreach (KeyValuePair<string, object> kv in fields) row[kv.Key] = kv.Value;
+			if (storeFile != null)
+			{
+				File.WriteAllText(storeFile, JsonSerializer.Serialize(tables, jsonOptions));
+			}
+			return (string)row[ID_KEY];
 		}
 
 		private static List<Dictionary<string, object>> Table(string className)

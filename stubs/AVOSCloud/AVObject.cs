@@ -39,12 +39,11 @@ namespace AVOSCloud
 			return (T)Convert.ChangeType(v, target, CultureInfo.InvariantCulture);
 		}
 
-		// The fields are taken when called; the row is written on the thread pool.
+		// The row is written at once: what the caller attaches runs on the player loop, between frames.
 		public Task SaveAsync()
 		{
-			Dictionary<string, object> fields = new Dictionary<string, object>(data);
-			string id = ObjectId;
-			return Task.Run(() => { ObjectId = AVClient.Save(ClassName, id, fields); });
+			ObjectId = AVClient.Save(ClassName, ObjectId, data);
+			return Task.CompletedTask;
 		}
 	}
 }

@@ -30,14 +30,12 @@ namespace AVOSCloud
 			return q;
 		}
 
+		// Answered at once: what the caller attaches runs on the player loop, between frames.
 		public Task<IEnumerable<T>> FindAsync()
 		{
-			return Task.Run(() =>
-			{
-				List<T> found = new List<T>();
-				foreach (AVObject o in AVClient.Find(mClassName, mFilters, mOrderKey)) found.Add((T)o);
-				return (IEnumerable<T>)found;
-			});
+			List<T> found = new List<T>();
+			foreach (AVObject o in AVClient.Find(mClassName, mFilters, mOrderKey)) found.Add((T)o);
+			return Task.FromResult((IEnumerable<T>)found);
 		}
 
 		private AVQuery<T> Copy()

@@ -7,6 +7,8 @@ public class UITextList : MonoBehaviour
 	private List<string> mLines = new List<string>();
 	private float mScroll;
 
+	public UILabel textLabel;
+
 	public IReadOnlyList<string> lines { get { return mLines; } }
 
 	public float scrollValue { get { return mScroll; } set { mScroll = System.Math.Clamp(value, 0f, 1f); } }
@@ -14,10 +16,18 @@ public class UITextList : MonoBehaviour
 	public void Add(string text)
 	{
 		mLines.Add(text);
+		Show();
 	}
 
 	public void Clear()
 	{
 		mLines.Clear();
+		Show();
+	}
+
+	// The label shows the paragraphs, one a line.
+	private void Show()
+	{
+		if (textLabel != null) textLabel.text = string.Join("\n", mLines);
 	}
 }

@@ -4,6 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Threading.Tasks;
 
 [assembly: InternalsVisibleTo("Host")]
 [assembly: InternalsVisibleTo("Tests")]
@@ -18,10 +20,26 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly LoopScheduler scheduler = new LoopScheduler();
 
-		// Order: Start of behaviours not yet started, Update, coroutines started before this frame, then those waiting for its end.
+		// Runs the action on the loop, as on the engine's main thread: what it attaches with ContinueWith runs between frames.
+		internal static void Execute(Action action)
+		{
+			var task = new Task(action);
+			task.RunSynchronously(scheduler);
+			if (task.IsFaulted) ExceptionDispatchInfo.Throw(task.Exception.InnerException);
+		}
+
+		// Order: the continuations queued before this frame, Start of behaviours not yet started, Update, coroutines started
+		// before this frame, then those waiting for its end.
 		internal static void RunFrame()
 		{
+			Execute(Frame);
+		}
+
+		static void Frame()
+		{
+			scheduler.RunQueued();
 			frame++;
 			Time.time += Time.deltaTime;
 			inFrame = true;
@@ -50,6 +68,7 @@ namespace UnityEngine
 			Roots.Clear();
 			behaviours.Clear();
 			coroutines.Clear();
+			scheduler.Clear();
 			Resources.Clear();
 			Time.time = 0f;
 			Input.touches = new Touch[0];
@@ -124,6 +143,31 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in coroutines)
 				if (c.owner == owner && (name == null || c.name == name)) c.done = true;
+		}
+	}
+
+	// The tasks that ContinueWith queues on the loop; each frame runs those queued before it.
+	sealed class LoopScheduler : TaskScheduler
+	{
+		readonly List<Task> queue = new List<Task>();
+
+		protected override void QueueTask(Task task) { lock (queue) queue.Add(task); }
+
+		protected override bool TryExecuteTaskInline(Task task, bool wasQueued) { return TryExecuteTask(task); }
+
+		protected override IEnumerable<Task> GetScheduledTasks() { lock (queue) return queue.ToArray(); }
+
+		internal void Clear() { lock (queue) queue.Clear(); }
+
+		internal void RunQueued()
+		{
+			Task[] ready;
+			lock (queue)
+			{
+				ready = queue.ToArray();
+				queue.Clear();
+			}
+			foreach (Task t in ready) TryExecuteTask(t);
 		}
 	}
 }
