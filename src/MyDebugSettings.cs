@@ -78,6 +78,7 @@ public class MyDebugSettings : MonoBehaviour {
 	}
 
 	public void OnEmailClicked() {
+		Application.OpenURL ("mailto:support@docs.example");
 	}
 
 	public static MyDebugSettings instance = null;

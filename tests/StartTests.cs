@@ -195,4 +195,10 @@ public class StartTests : GameTest
         Relaunch();
         Assert.Contains("texture MyGuessThePicsUI/Container/pic_texture", Run("wait 3", "MyStoryCategoryUI.OnGuessThePicsClicked", "wait 3"));
     }
+
+    [Fact]
+    public void EmailOpensTheMailApp()
+    {
+        Assert.Contains("[url] mailto:support@docs.example", Run("wait 3", "MyStoryCategoryUI.OnEmailClicked"));
+    }
 }
