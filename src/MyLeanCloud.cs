@@ -120,6 +120,7 @@ public class MyLeanCloud : MonoBehaviour
             bool down_load_right = false; ;
             bool exception = false;
 
+            if (time_.Year != today.Year || time_.Month != today.Month || time_.Day != today.Day)
             {
                 bool find_story_info = false;
 

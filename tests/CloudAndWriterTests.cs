@@ -188,4 +188,18 @@ public class CloudAndWriterTests : GameTest
         Assert.False(MyWriteStoryUI.instance.Container.gameObject.activeSelf);
         Assert.True(MyStoryCategoryUI.instance.Container.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void NoSecondStoryBundleIsDownloadedOnTheSameDay()
+    {
+        Cloud("{'MyStories': [{'story_name': 'Attic', 'story_url': '" + Bundle("Attic", true) + "', 'story_id': 0, 'story_valid': true},"
+            + " {'story_name': 'Cellar', 'story_url': '" + Bundle("Cellar", true) + "', 'story_id': 1, 'story_valid': true}]}");
+        for (int i = 0; i < 3; i++)
+        {
+            if (i > 0) Relaunch();
+            Run("wait 3");
+            Finished();
+        }
+        Assert.Equal(new[] { "Attic.assetbundle" }, Stories());
+    }
 }
