@@ -173,7 +173,7 @@ public class MyStoryInfoUI : MonoBehaviour
                             break;
                         }
                     }
-                    // With no episode in reading, the part becomes the one after the first
+                    // With no episode in reading, the part becomes the one after the last
                     // finished episode, e.g. episode 2 done gives part 3; the last episode is
                     // skipped so part never exceeds the count, and with nothing finished it stays
                     // 1.
@@ -189,7 +189,6 @@ public class MyStoryInfoUI : MonoBehaviour
                             {
                                 part = j + 2;
                                 crash++;
-                                break;
                             }
                         }
                     }

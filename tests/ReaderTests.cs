@@ -146,4 +146,16 @@ public class ReaderTests : GameTest
         Assert.Equal(2, Bubbles().Count);
         Assert.Equal(50, MyAd.instance.GetLinesCnt());
     }
+
+    [Fact]
+    public void AfterTheSecondOfThreeEpisodesTheCardOffersTheThird()
+    {
+        string eps = "{'items': [{'people': '', 'info': 'One.'}]}, {'items': [{'people': '', 'info': 'Two.'}]}, {'items': [{'people': '', 'info': 'Three.'}]}";
+        System.IO.File.WriteAllText(System.IO.Directory.CreateDirectory(save + "/STORIES").FullName + "/Tri.assetbundle", ("{'assets/s/tri.asset': {'type': 'MyStorySeries', "
+            + "'story_name': 'Tri', 'story_info': '', 'story_catagory': 'SCARY', 'story_type': 'SERIES', 'items': [" + eps + "]}, 'assets/s/tri.jpg': ''}").Replace('\'', '"'));
+        // Each episode is one line, finished as it opens; the series is the card above the first.
+        Run("wait 3", "MyStoryCategoryUI.OnChatClicked", "wait 1", "MyStorySelectUI.slide_info_ui_top.OnClicked", "wait 2",
+            "MyDialogControlBottomUI.OnClicked", "wait 1", "MyStorySelectUI.main_info_ui.OnClicked", "wait 2");
+        Assert.Contains("main_info_ui/part_label: ep. 3 of 3", Run("MyDialogControlBottomUI.OnClicked", "wait 1"));
+    }
 }
