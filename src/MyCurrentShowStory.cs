@@ -22,7 +22,11 @@ public class MyCurrentShowStory
     /// The episode's index in a series, 0 for a single story.
     /// </summary>
     public int SINGLE_STORY_POS = 0;
-    public int single_story_item_pos = 0;
+    public int single_story_item_pos
+    {
+        get { return mcsss.reading_pos; }
+        set { mcsss.reading_pos = value; }
+    }
 
     private MyStoryNode node;
     private MyStorySingle single;
@@ -47,7 +51,6 @@ public class MyCurrentShowStory
 
         mcsss.InitStory(single.story_name);
         mcsss.cur_story_name = single.story_name;
-        single_story_item_pos = mcsss.reading_pos;
 
         if (!mcsss.is_reader_cnt_send)
         {
@@ -88,7 +91,6 @@ public class MyCurrentShowStory
         }
 
         single_story_item_pos++;
-        mcsss.reading_pos = single_story_item_pos;
 
         if (single_story_item_pos >= single.items.Count)
         {

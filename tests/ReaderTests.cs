@@ -158,4 +158,13 @@ public class ReaderTests : GameTest
             "MyDialogControlBottomUI.OnClicked", "wait 1", "MyStorySelectUI.main_info_ui.OnClicked", "wait 2");
         Assert.Contains("main_info_ui/part_label: ep. 3 of 3", Run("MyDialogControlBottomUI.OnClicked", "wait 1"));
     }
+
+    [Fact]
+    public void ASavedPositionPastTheEndRestartsTheStory()
+    {
+        PlayerPrefs.SetInt("Coffee at Nine_reading_pos", 99);
+        OpenChat();
+        Run("MyStorySelectUI.main_info_ui.OnClicked", "wait 2");
+        Assert.Single(Bubbles());
+    }
 }
