@@ -222,9 +222,9 @@ public class MyLittleStoriesControlUI : MonoBehaviour {
 
 
 		Vector3 p_lp = p_trans.localPosition;
-		// Progress 0 maps to offset blank and 1 maps to max_height_; e.g. progress 0.5 with max
-		// 2020 gives 1020.
-		p_lp.y = blank + jindu_ * (max_height_ - blank);
+		// Progress 0 maps to offset blank and 1 maps to blank + max_height_; e.g. progress 0.5
+		// with max 2020 gives 1030.
+		p_lp.y = blank + jindu_ * max_height_;
 		p_trans.localPosition = p_lp;
 		Vector2 off_set = Vector2.zero;
 		// NGUI clipping needs the negative of the panel's local offset so the visible region

@@ -46,7 +46,7 @@ public class MyShortScaryStoryAssetsObj : ScriptableObject
     /// </summary>
     public List<string> GetLibraryStories()
     {
-        return story_lists.FindAll(s => MyShortItemUI.getStoryJindu(s) > 0f);
+        return story_lists.FindAll(s => MyShortItemUI.getStoryJindu(s) != 0f);
     }
 
     public List<string> GetFavouriteStories()

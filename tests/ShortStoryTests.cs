@@ -93,4 +93,15 @@ public class ShortStoryTests : GameTest
         Run("wait 1");
         Assert.Equal(0.5f, MYReadShortStoryUI.instance.text_list.scrollValue);
     }
+
+    [Fact]
+    public void ProgressIsRestoredAsSavedAndAShortStoryScrolledIsInTheLibrary()
+    {
+        OpenList();
+        foreach (int i in new[] { 0, 0, 1 })
+            Run("MyShortStorySelectUI.all_parts_uis[" + i + "].OnClicked", "wait 2", "scroll MyLittleStoriesControlUI.panel 100", "wait 1", "MyLittleStoriesControlUI.Close", "wait 1");
+        string s = Run("MyShortStorySelectUI.OnLibraryStoriesClicked", "wait 2");
+        Assert.Contains("story_jindu_label: 52%", s);
+        Assert.Contains("story_name_label: The Babysitter", s);
+    }
 }
