@@ -63,7 +63,7 @@ public class CloudAndWriterTests : GameTest
     }
 
     [Fact]
-    public void OneNewStoryBundleIsDownloadedOnALaterLaunchAndShownOnTheNext()
+    public void OneNewStoryBundleADayIsDownloadedOnALaterLaunchAndShownOnTheNext()
     {
         string good = Bundle("Attic", true);
         string rows = "";
@@ -83,6 +83,9 @@ public class CloudAndWriterTests : GameTest
         Assert.False(File.Exists(Path.Combine(save, "x.assetbundle")));
         Relaunch();
         Assert.Contains("story_name_label: Attic", OpenChat());
+        // Once a day: not Cellar on the same day.
+        Run("wait 3");
+        Assert.Equal(new[] { "Attic.assetbundle" }, Stories());
     }
 
     [Fact]
@@ -173,19 +176,5 @@ public class CloudAndWriterTests : GameTest
         Run("MyWriteStoryUI.OnBackClicked", "wait 1");
         Assert.False(MyWriteStoryUI.instance.Container.gameObject.activeSelf);
         Assert.True(MyStoryCategoryUI.instance.Container.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void NoSecondStoryBundleIsDownloadedOnTheSameDay()
-    {
-        Cloud("{'MyStories': [{'story_name': 'Attic', 'story_url': '" + Bundle("Attic", true) + "', 'story_id': 0, 'story_valid': true},"
-            + " {'story_name': 'Cellar', 'story_url': '" + Bundle("Cellar", true) + "', 'story_id': 1, 'story_valid': true}]}");
-        for (int i = 0; i < 3; i++)
-        {
-            if (i > 0) Relaunch();
-            Run("wait 3");
-            Finished();
-        }
-        Assert.Equal(new[] { "Attic.assetbundle" }, Stories());
     }
 }

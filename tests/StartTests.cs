@@ -62,6 +62,7 @@ public class StartTests : GameTest
 
         o = Run("MyStoryCategoryUI.OnEmailClicked", "MyStoryCategoryUI.OnRateClicked");
         Assert.Contains("[store] docs.example.app", o);
+        Assert.Contains("[url] mailto:support@docs.example", o);
         Assert.True(Set.rate_info.isTrue);
         o = Run("MyTermAndHelpUI.OnPrivacyClicked", "MyTermAndHelpUI.OnHelpClicked");
         Assert.Contains("[url] http://docs.example/privacy.html", o);
@@ -211,11 +212,5 @@ public class StartTests : GameTest
         Assert.Contains("label MyWriteStoryUI/Container", Run("wait 3", "MyStoryCategoryUI.OnWriteClicked", "wait 1"));
         Relaunch();
         Assert.Contains("texture MyGuessThePicsUI/Container/pic_texture", Run("wait 3", "MyStoryCategoryUI.OnGuessThePicsClicked", "wait 3"));
-    }
-
-    [Fact]
-    public void EmailOpensTheMailApp()
-    {
-        Assert.Contains("[url] mailto:support@docs.example", Run("wait 3", "MyStoryCategoryUI.OnEmailClicked"));
     }
 }
