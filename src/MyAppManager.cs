@@ -305,8 +305,9 @@ public class MyAppManager : MonoBehaviour {
 
         float cur_time = Time.time;
         float delt_t = 5f ;
-        // Waits for the bundle load for up to 5 seconds. On timeout the coroutine starts itself
-        // again with a fresh request, so it retries with no limit until the load finishes.
+        // Waits for the bundle load for up to 5 seconds. On timeout the request is disposed and the
+        // coroutine starts itself again with a fresh one, so it retries with no limit until the
+        // load finishes.
         while (!pics_www.isDone)
         {
 
@@ -329,6 +330,7 @@ public class MyAppManager : MonoBehaviour {
         }
         else
         {
+            pics_www.Dispose();
             StartCoroutine("InitGuessThePicsLoader_");
         }
     }
@@ -373,6 +375,7 @@ public class MyAppManager : MonoBehaviour {
         }
         else
         {
+            pics_www.Dispose();
             StartCoroutine("InitShortStoryLoader_");
         }
     }

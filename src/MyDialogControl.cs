@@ -337,6 +337,11 @@ public class MyDialogControl : MonoBehaviour {
         last_done = false;
 
         if (ss_name != string.Empty) {
+            // As for a bubble, the filler is hidden and AdjustLastPosition re-creates it.
+            if (padding_widget.gameObject.activeSelf) {
+                padding_widget.gameObject.SetActive(false);
+            }
+
             Transform _t = MyAllResources.instance.GetTransform(MyParseType.GetType(MyUIType._MyDialogItemEndUI));
             Transform active_item = MyObjectPool.instance.GetTrans(_t, 0);
             active_item.parent = dialog_parent;

@@ -50,6 +50,7 @@ public class MyLeanCloud : MonoBehaviour
         DateTime time_ = MyGameSetting.instance.leancloud_getall_read_cnt_date.Date;
         MyCurrentShowStoryStorage mcsss = new MyCurrentShowStoryStorage();
         bool query_done = false;
+        bool query_failed = false;
         List<string> s_names = new List<string>();
         List<int> read_cnt = new List<int>();
         List<int> like_cnt = new List<int>();
@@ -60,10 +61,15 @@ public class MyLeanCloud : MonoBehaviour
         {
             AVQuery<AVObject> query = new AVQuery<AVObject>("ReadersAndLikes");
             // The callback runs off the main thread and writes to the lists. The coroutine reads
-            // them only after query_done becomes true. If the query faults, t.Result throws inside
-            // the callback and query_done never becomes true.
+            // them only after query_done becomes true. A failed query ends the wait with no counts.
             query.FindAsync().ContinueWith(t =>
             {
+                if (t.IsFaulted || t.IsCanceled)
+                {
+                    query_failed = true;
+                    query_done = true;
+                    return;
+                }
                 IEnumerable<AVObject> results = t.Result;
 
                 
@@ -100,8 +106,11 @@ public class MyLeanCloud : MonoBehaviour
             
 
             // The date is saved after counts are applied, and the read and like uploaders wait for
-            // this date to equal today.
-            MyGameSetting.instance.leancloud_getall_read_cnt_date.Date = now;
+            // this date to equal today. A failed sync keeps the old date, so it is tried again.
+            if (!query_failed)
+            {
+                MyGameSetting.instance.leancloud_getall_read_cnt_date.Date = now;
+            }
         }
 
 
@@ -123,6 +132,7 @@ public class MyLeanCloud : MonoBehaviour
             if (time_.Year != today.Year || time_.Month != today.Month || time_.Day != today.Day)
             {
                 bool find_story_info = false;
+                bool story_query_failed = false;
 
                 //lean cloud creat obj MyStories
 
@@ -135,6 +145,12 @@ public class MyLeanCloud : MonoBehaviour
                 List<int> story_id = new List<int>();
                 query.FindAsync().ContinueWith(t =>
                 {
+                    if (t.IsFaulted || t.IsCanceled)
+                    {
+                        story_query_failed = true;
+                        find_story_info = true;
+                        return;
+                    }
                     IEnumerable<AVObject> results = t.Result;
 
                     foreach (AVObject gt in results)
@@ -160,7 +176,8 @@ public class MyLeanCloud : MonoBehaviour
                 Dictionary<string, bool> already_download = MyAssetBundleStorePath.GetAllHOOKED_ASSETBUNDLE_Names();
 
                 Debug.Log("Query Done! " + story_name.Count.ToString());
-                exception = false;
+                // A failed query counts as an exception, so the date is kept for a retry.
+                exception = story_query_failed;
                 for (int i = 0; i < story_name.Count; ++i)
                 {
                     // Bundles already on disk, whether built-in or downloaded, are matched by
@@ -207,6 +224,7 @@ public class MyLeanCloud : MonoBehaviour
                                     v--;
                                 }
                             }
+                            ab.Unload(false);
                             if(v == 0)
                             {
                                 Debug.Log(story_name[i] + ":download ok");

@@ -34,8 +34,7 @@ public class MyLeanCloudLikedCntAdd1Object : MyLeanCloudStorageObjectBase
             yield return null;
         }
 
-        // now is read once, so the loop ends only if the sync date was already today when this
-        // line ran.
+        // Both dates are read again each frame, so the loop ends once the sync date is today.
         System.DateTime time_ = MyGameSetting.instance.leancloud_getall_read_cnt_date.Date;
         System.DateTime now = System.DateTime.Now;
         while ( time_.Year != now.Year ||
@@ -43,6 +42,8 @@ public class MyLeanCloudLikedCntAdd1Object : MyLeanCloudStorageObjectBase
             time_.Day != now.Day)
         {
             yield return null;
+            time_ = MyGameSetting.instance.leancloud_getall_read_cnt_date.Date;
+            now = System.DateTime.Now;
         }
 
         MyCurrentShowStoryStorage mcsss = new MyCurrentShowStoryStorage();
@@ -55,8 +56,15 @@ public class MyLeanCloudLikedCntAdd1Object : MyLeanCloudStorageObjectBase
 
         bool query_an_ans = false;
         bool update_done = false;
+        bool update_failed = false;
         query.FindAsync().ContinueWith(t =>
             {
+                if (t.IsFaulted || t.IsCanceled)
+                {
+                    update_failed = true;
+                    update_done = true;
+                    return;
+                }
                 IEnumerable<AVObject> results = t.Result;
 
                 foreach (AVObject gt in results)
@@ -70,6 +78,7 @@ public class MyLeanCloudLikedCntAdd1Object : MyLeanCloudStorageObjectBase
                         query_an_ans = true;
                         gt.SaveAsync().ContinueWith(tmp => 
                         {
+                            update_failed = tmp.IsFaulted || tmp.IsCanceled;
                             update_done = true;
                         });
                         
@@ -90,17 +99,24 @@ public class MyLeanCloudLikedCntAdd1Object : MyLeanCloudStorageObjectBase
 
                     newob.SaveAsync().ContinueWith(tmp1 =>
                     {
+                        update_failed = tmp1.IsFaulted || tmp1.IsCanceled;
                         update_done = true;
                     });
                 }
 
             });
 
-        // If the query or save task faults, update_done is never set and this coroutine waits
-        // forever.
         while(!update_done)
         {
             yield return null;
+        }
+
+        // A failed query or save records nothing here, so the count is still to be sent.
+        if (update_failed)
+        {
+            MySaveCurrentStorageControl.instance.Story_Liked_Done(story_name);
+            DestroyMe();
+            yield break;
         }
 
         int no_use = 0;

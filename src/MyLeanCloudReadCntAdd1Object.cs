@@ -45,6 +45,8 @@ public class MyLeanCloudReadCntAdd1Object : MyLeanCloudStorageObjectBase
             time_.Day != now.Day)
         {
             yield return null;
+            time_ = MyGameSetting.instance.leancloud_getall_read_cnt_date.Date;
+            now = System.DateTime.Now;
         }
 
         for(int i=0;i<1;++i)
@@ -62,8 +64,15 @@ public class MyLeanCloudReadCntAdd1Object : MyLeanCloudStorageObjectBase
 
         bool query_an_ans = false;
         bool update_done = false;
+        bool update_failed = false;
         query.FindAsync().ContinueWith(t =>
         {
+            if (t.IsFaulted || t.IsCanceled)
+            {
+                update_failed = true;
+                update_done = true;
+                return;
+            }
             IEnumerable<AVObject> results = t.Result;
 
             foreach (AVObject gt in results)
@@ -77,6 +86,7 @@ public class MyLeanCloudReadCntAdd1Object : MyLeanCloudStorageObjectBase
                     query_an_ans = true;
                     gt.SaveAsync().ContinueWith(tmp =>
                     {
+                        update_failed = tmp.IsFaulted || tmp.IsCanceled;
                         update_done = true;
                     });
                 }
@@ -91,6 +101,7 @@ public class MyLeanCloudReadCntAdd1Object : MyLeanCloudStorageObjectBase
 
                 newob.SaveAsync().ContinueWith(tmp1 =>
                 {
+                    update_failed = tmp1.IsFaulted || tmp1.IsCanceled;
                     update_done = true;
                 });
             }
@@ -102,6 +113,14 @@ public class MyLeanCloudReadCntAdd1Object : MyLeanCloudStorageObjectBase
         {
             yield return null;
 
+        }
+
+        // A failed query or save records nothing here, so the count is still to be sent.
+        if (update_failed)
+        {
+            MySaveCurrentStorageControl.instance.Story_ReaderCnt_Done(story_name);
+            DestroyMe();
+            yield break;
         }
 
         if(!query_an_ans)

@@ -261,8 +261,12 @@ public class MyStorySelectUI : MonoBehaviour
     slide_info_panel_top.transform.localPosition  = main_info_panel.transform.localPosition + Vector3.up*((blank_length_bili + 1)*main_info_panel.height);
     slide_info_panel_down.transform.localPosition = main_info_panel.transform.localPosition - Vector3.up*((blank_length_bili + 1)*main_info_panel.height);
     //小UI start
-    slide_info_ui_top.story_node  = main_info_ui.story_node.prev;
-    slide_info_ui_down.story_node = main_info_ui.story_node.next;
+    // With no story loaded there is no main node, and the side cards stay empty.
+    if (main_info_ui.story_node != null)
+    {
+      slide_info_ui_top.story_node  = main_info_ui.story_node.prev;
+      slide_info_ui_down.story_node = main_info_ui.story_node.next;
+    }
 
     // Toggling off and on makes the panels refresh with the newly set nodes.
     slide_info_panel_top.gameObject.SetActive(false);

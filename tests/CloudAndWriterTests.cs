@@ -89,6 +89,46 @@ public class CloudAndWriterTests : GameTest
     }
 
     [Fact]
+    public void ALaunchWhoseCloudFailsStillFinishesAndTheNextOnePullsAndDownloads()
+    {
+        Cloud("{");
+        Run("wait 6");
+        Finished();
+        Relaunch();
+        Run("wait 6");
+        Finished();
+        Assert.Empty(Stories());
+        // Neither daily step counted the failed day as done.
+        Cloud("{'ReadersAndLikes': [{'story_name': 'Coffee at Nine', 'readers_cnt': 12, 'likes_cnt': 3}],"
+            + " 'MyStories': [{'story_name': 'Attic', 'story_url': '" + Bundle("Attic", true) + "', 'story_id': 0, 'story_valid': true}]}");
+        Relaunch();
+        Run("wait 6");
+        Assert.Equal(12, Story(Coffee).read_users);
+        Assert.Equal(new[] { "Attic.assetbundle" }, Stories());
+    }
+
+    [Fact]
+    public void ACountThatFailsToUploadIsNotMarkedSentAndGoesOnTheNextOpen()
+    {
+        string cloud = Path.Combine(save, "cloud.json");
+        AVClient.StoreFile = cloud;
+        OpenChat();
+        // The query fails.
+        AVClient.StoreFile = File_("bad.json", "{");
+        Run("MyStorySelectUI.main_info_ui.OnClicked", "wait 2");
+        Assert.False(Story(Coffee).is_reader_cnt_send);
+        // The save fails: a folder reads as an empty store and can't be written.
+        AVClient.StoreFile = save;
+        Tap(11);
+        Run("MyDialogControl.all_dialog_uis[11].OnLikeClicked", "wait 0.1");
+        Assert.False(Story(Coffee).liked);
+        AVClient.StoreFile = cloud;
+        Run("MyDialogControl.OnBackToSelectUIClicked", "wait 1", "MyStorySelectUI.main_info_ui.OnClicked", "wait 1");
+        Assert.True(Story(Coffee).is_reader_cnt_send);
+        Assert.Equal(1, Rows("ReadersAndLikes").Single().Get<int>("readers_cnt"));
+    }
+
+    [Fact]
     public void ReaderCountIsSentOncePerStory()
     {
         AVClient.StoreFile = Path.Combine(save, "cloud.json");

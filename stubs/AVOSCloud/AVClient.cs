@@ -84,10 +84,11 @@ namespace AVOSCloud
 
 		private static List<Dictionary<string, object>> Table(string className)
 		{
+			// A file that can't be read fails every query and save, and is never overwritten.
 			if (!loaded)
 			{
-				loaded = true;
 				if (storeFile != null && File.Exists(storeFile)) Load(storeFile);
+				loaded = true;
 			}
 			List<Dictionary<string, object>> table;
 			if (!tables.TryGetValue(className, out table))

@@ -40,9 +40,17 @@ namespace AVOSCloud
 		}
 
 		// The row is written at once: what the caller attaches runs on the player loop, between frames.
+		// A store that can't be read or written faults the task.
 		public Task SaveAsync()
 		{
-			ObjectId = AVClient.Save(ClassName, ObjectId, data);
+			try
+			{
+				ObjectId = AVClient.Save(ClassName, ObjectId, data);
+			}
+			catch (Exception e)
+			{
+				return Task.FromException(e);
+			}
 			return Task.CompletedTask;
 		}
 	}

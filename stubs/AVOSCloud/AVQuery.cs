@@ -1,4 +1,5 @@
 // Stand-in for the LeanCloud SDK's AVQuery: equality filters and one ascending order over the in-process store.
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -31,10 +32,18 @@ namespace AVOSCloud
 		}
 
 		// Answered at once: what the caller attaches runs on the player loop, between frames.
+		// A store that can't be read is a server error: the task faults, as the SDK's does.
 		public Task<IEnumerable<T>> FindAsync()
 		{
 			List<T> found = new List<T>();
-			foreach (AVObject o in AVClient.Find(mClassName, mFilters, mOrderKey)) found.Add((T)o);
+			try
+			{
+				foreach (AVObject o in AVClient.Find(mClassName, mFilters, mOrderKey)) found.Add((T)o);
+			}
+			catch (Exception e)
+			{
+				return Task.FromException<IEnumerable<T>>(e);
+			}
 			return Task.FromResult((IEnumerable<T>)found);
 		}
 

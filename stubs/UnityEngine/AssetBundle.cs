@@ -28,6 +28,13 @@ namespace UnityEngine
 
 		public string[] GetAllAssetNames() { return entries.Keys.ToArray(); }
 
+		// Drops the bundle's entries; true also drops the assets loaded from it.
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			entries.Clear();
+			if (unloadAllLoadedObjects) loaded.Clear();
+		}
+
 		// By full path or by file name without extension, in any case; the same object each time.
 		public Object LoadAsset(string name)
 		{
