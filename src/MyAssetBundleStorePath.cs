@@ -95,19 +95,19 @@ public class MyAssetBundleStorePath
     /// </summary>
     public static Dictionary<string ,bool >  GetAllHOOKED_ASSETBUNDLE_Names(int no_use = 0)
     {
-        List<string> allhOOKED = GetAllHOOKED_TXT_PATH();
+        List<string> all_hooked = GetAllHOOKED_TXT_PATH();
 
         Dictionary<string, bool> tmp = new Dictionary<string, bool>();
 
 
-        for(int i=0;i<allhOOKED.Count;++i)
+        for(int i=0;i<all_hooked.Count;++i)
         {
-            string[] s = allhOOKED[i].Split('/');
-            allhOOKED[i] = s[s.Length-1];
+            string[] s = all_hooked[i].Split('/');
+            all_hooked[i] = s[s.Length-1];
 
-            s = allhOOKED[i].Split('.');
-            allhOOKED[i] = s[0];
-            tmp.Add(allhOOKED[i], true);
+            s = all_hooked[i].Split('.');
+            all_hooked[i] = s[0];
+            tmp.Add(all_hooked[i], true);
         }
 
         return tmp;

@@ -116,16 +116,16 @@ public class MyDialogControl : MonoBehaviour {
                 // Bundle lookup failures are only logged, so the story still opens, with whatever
                 // cover the texture already had.
                 try {
-                    string ssss = n.story.story_name;
-                    AssetBundle ab = MyAllStoryLoader.instance.GetAssetBundlePath(ssss, "a");
+                    string cover_name = n.story.story_name;
+                    AssetBundle ab = MyAllStoryLoader.instance.GetAssetBundlePath(cover_name, "a");
                     if (ab != null) {
                         string[] names = ab.GetAllAssetNames();
-                        ssss = ssss.ToLower() + ".jpg";
+                        cover_name = cover_name.ToLower() + ".jpg";
                         for (int i = 0; i < names.Length; i++) {
                             if (names[i].Contains(".jpg")) {
                                 string[] ns = names[i].Split(new char[] { '/' });
-                                string nnn = ns[ns.Length - 1].ToLower();
-                                if (ssss == nnn) {
+                                string asset_name = ns[ns.Length - 1].ToLower();
+                                if (cover_name == asset_name) {
                                     Texture tex = ab.LoadAsset(names[i]) as Texture;
                                     n.story.story_cover = tex;
 
@@ -505,18 +505,18 @@ public class MyDialogControl : MonoBehaviour {
             }
 
             if (padding_widget.gameObject.activeSelf) {
-                Vector3 vvv = Vector3.zero;
-                vvv.y = padding_height;
+                Vector3 init_pos = Vector3.zero;
+                init_pos.y = padding_height;
                 nouse++;
-                SpringPanel.Begin(panel.gameObject, vvv, 13);
+                SpringPanel.Begin(panel.gameObject, init_pos, 13);
             } else {
-                Vector3 vvv = Vector3.zero;
-                vvv.y = all_dialog_uis[0].transform.localPosition.y - fir.transform.localPosition.y - panel.height + fir.b_collider.size.y + padding_height * 1f;
-                if (vvv.y < padding_height * 1) {
-                    vvv.y = padding_height * 1;
+                Vector3 final_pos = Vector3.zero;
+                final_pos.y = all_dialog_uis[0].transform.localPosition.y - fir.transform.localPosition.y - panel.height + fir.b_collider.size.y + padding_height * 1f;
+                if (final_pos.y < padding_height * 1) {
+                    final_pos.y = padding_height * 1;
                 }
                 nouse++;
-                SpringPanel.Begin(panel.gameObject, vvv, 13);
+                SpringPanel.Begin(panel.gameObject, final_pos, 13);
             }
         }
 

@@ -15,7 +15,7 @@ public class MyDialogItemEndUI : MyDialogItemUI {
     /// <summary>
     /// Added to the stored like count before display; both display paths must add it.
     /// </summary>
-    int FACK_NUM = 350;
+    int FAKE_NUM = 350;
 
     protected override void InitObject_() {
         base.InitObject_();
@@ -33,7 +33,7 @@ public class MyDialogItemEndUI : MyDialogItemUI {
 
         nouse = MyUtility.rand_i.ToString();
         liked = temp.liked;
-        liked_cnt_label.text = (temp.liked_cnt + FACK_NUM).ToString();
+        liked_cnt_label.text = (temp.liked_cnt + FAKE_NUM).ToString();
         StartCoroutine("ShowEnder_");
     }
 
@@ -70,7 +70,7 @@ public class MyDialogItemEndUI : MyDialogItemUI {
             MyCurrentShowStoryStorage temp = new MyCurrentShowStoryStorage();
             temp.InitStory(story_name_label.text);
 
-            liked_cnt_label.text = (FACK_NUM + temp.liked_cnt + 1).ToString();
+            liked_cnt_label.text = (FAKE_NUM + temp.liked_cnt + 1).ToString();
             MySaveCurrentStorageControl.instance.Story_AddLikedCnt_New_Mission(story_name_label.text);
         }
     }

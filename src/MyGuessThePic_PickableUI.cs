@@ -63,11 +63,11 @@ public class MyGuessThePic_PickableUI : MonoBehaviour
     /// <summary>
     /// Gives a used tile with that letter back.
     /// </summary>
-    public void RcoverAPickable(string letter)
+    public void RecoverAPickable(string letter)
     {
         for (int i = 0; i < items.Count; ++i)
         {
-            if (!items[i].CanCick_ && items[i].Zimu == letter)
+            if (!items[i].CanClick_ && items[i].Zimu == letter)
             {
                 items[i].CanPickAgain();
                 return;

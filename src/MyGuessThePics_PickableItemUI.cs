@@ -17,7 +17,7 @@ public class MyGuessThePics_PickableItemUI : MyObjectBase
 
 	}
 
-	public bool CanCick_
+	public bool CanClick_
 	{
 		get { return can_click; }
 	}

@@ -62,12 +62,12 @@ public class MyGuessThePics_RealNameGridItemUI : MyObjectBase
 		if(filled)
 		{
 			// The state is cleared before the letter goes back, and the label is emptied only
-			// after RcoverAPickable has read it.
+			// after RecoverAPickable has read it.
 			filled = false;
 			bck_sprite.alpha = 0.6f;
 
 			// token back to MyGuessThePic_PickableUI
-			MyGuessThePic_PickableUI.instance.RcoverAPickable(name_label.text);
+			MyGuessThePic_PickableUI.instance.RecoverAPickable(name_label.text);
 
 			name_label.text = string.Empty;
 

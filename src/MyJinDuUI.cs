@@ -18,13 +18,13 @@ public class MyJinDuUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Draws progress as a frame. For jndu/all = 0.5 on a 400-wide panel the top and bottom bars
+    /// Draws progress as a frame. For jindu/all = 0.5 on a 400-wide panel the top and bottom bars
     /// are 196. all must not be 0.
     /// </summary>
-    public void Show(float jndu, float all)
+    public void Show(float jindu, float all)
     {
-        float width = jndu / all * panel.width;
-        float height = jndu / all * panel.height;
+        float width = jindu / all * panel.width;
+        float height = jindu / all * panel.height;
 
         top_jindu_sprite.width = (int)width - 4;
         down_jindu_sprite.width = (int)width - 4;

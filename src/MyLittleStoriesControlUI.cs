@@ -137,7 +137,7 @@ public class MyLittleStoriesControlUI : MonoBehaviour {
 	/// the last item can still scroll to the top of the view.
 	/// </summary>
 	public void AdjustLastPosition() {
-		int asss = 12;
+		int nouse = 12;
 		// The first item is pinned to the panel's top edge, shifted down by blank units, and the
 		// padding starts at the panel height minus that item.
 		if (all_dialog_uis.Count == 1) {
@@ -146,14 +146,14 @@ public class MyLittleStoriesControlUI : MonoBehaviour {
 			last_lp.y = panel.height / 2;
 			last_lp.y -= last.b_collider.size.y / 2;
 			last_lp.y -= last.b_collider.center.y;
-			++asss;
+			++nouse;
 
 			// These two steps cancel out and leave the value unchanged.
 			last_lp.y -= dialog_parent.localPosition.y;
 			last_lp.y += dialog_parent.localPosition.y;
 
 			last_lp.y -= blank;
-			++asss;
+			++nouse;
 			last.transform.localPosition = last_lp;
 
 			padding_height_ = panel.height - last.b_collider.size.y;
@@ -163,11 +163,11 @@ public class MyLittleStoriesControlUI : MonoBehaviour {
 			Vector3 last2_lp = last2.transform.localPosition;
 
 			last2_lp.y += last2.b_collider.center.y;
-			++asss;
+			++nouse;
 			last2_lp.y -= last2.b_collider.size.y / 2;
 			last2_lp.y -= last.b_collider.size.y / 2;
 			last2_lp.y -= last.b_collider.center.y;
-			++asss;
+			++nouse;
 			last.transform.localPosition = last2_lp;
 			// Each further item eats into the padding; once the padding reaches zero or below it
 			// stays hidden.
@@ -186,18 +186,18 @@ public class MyLittleStoriesControlUI : MonoBehaviour {
 			if (padding_height > 0) {
 				padding_widget.height = (int)(padding_height);
 				padding_widget.width = (int)panel.width;
-				++asss;
+				++nouse;
 				padding_lp.y = last_down_dis;
 				padding_lp.y -= padding_height / 2;
 
 				padding_lp.y -= dialog_parent.localPosition.y;
 
 				padding_widget.transform.localPosition = padding_lp;
-				++asss;
+				++nouse;
 				padding_box.center = Vector3.zero;
 				Vector3 tsize = Vector3.zero;
 				tsize.x = panel.width;
-				++asss;
+				++nouse;
 				tsize.y = padding_widget.height;
 				padding_box.size = tsize;
 				padding_widget.gameObject.SetActive (true);

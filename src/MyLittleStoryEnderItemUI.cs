@@ -2,14 +2,14 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+/// <summary>
+/// Last item in the story: shows its favourite state and offers rating, mark-as-read and
+/// favourite buttons.
+/// </summary>
 public class MyLittleStoryEnderItemUI : MyLittleStoryItemUI {
 	public UILabel is_favourite_label;
 	private string story_name;
-	/// <summary>
-	/// Last item in the story: shows its favourite state and offers rating, mark-as-read and
-	/// favourite buttons.
-	/// </summary>
-	private int FACK_NUM = 350;
+	private int FAKE_NUM = 350;
 
 	protected override void InitObject_() {
 		base.InitObject_ ();

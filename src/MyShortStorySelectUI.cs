@@ -55,7 +55,7 @@ public class MyShortStorySelectUI : MonoBehaviour
         Container.gameObject.SetActive(false);
     }
 
-    #region Story Categoty
+    #region Story Category
     public void OnStoryCategoryClicked()
     {
         MyPlaySoundEffects.PlaySoundEffects(MySoundEffectType._MyButtonSound1);
@@ -265,7 +265,7 @@ public class MyShortStorySelectUI : MonoBehaviour
 
     public void AdjustLastPosition()
     {
-        int lll = 0;
+        int blank = 0;
         if (all_parts_uis.Count == 1)
         {
             MyShortItemUI part_cur = all_parts_uis[all_parts_uis.Count - 1];
@@ -274,7 +274,7 @@ public class MyShortStorySelectUI : MonoBehaviour
             // below it and shrinks with each new item.
             cur_pos.y = panel.height / 2;
             cur_pos.y -= part_cur.widget.height / 2;
-            cur_pos.y -= lll;
+            cur_pos.y -= blank;
             part_cur.transform.localPosition = cur_pos;
 
             padding_height_ = panel.height - part_cur.widget.height;
@@ -321,16 +321,16 @@ public class MyShortStorySelectUI : MonoBehaviour
             if (padding_widget.gameObject.activeSelf)
             {
                 Vector3 init_pos = Vector3.zero;
-                init_pos.y = lll;
+                init_pos.y = blank;
                 SpringPanel.Begin(panel.gameObject, init_pos, 13f);
             }
             else
             {
                 Vector3 final_pos = Vector3.zero;
-                final_pos.y = all_parts_uis[0].transform.localPosition.y - part_cur.transform.localPosition.y - panel.height + part_cur.widget.height + lll * 1f;
-                if (final_pos.y < lll * 1f)
+                final_pos.y = all_parts_uis[0].transform.localPosition.y - part_cur.transform.localPosition.y - panel.height + part_cur.widget.height + blank * 1f;
+                if (final_pos.y < blank * 1f)
                 {
-                    final_pos.y = lll * 1f;
+                    final_pos.y = blank * 1f;
                 }
             }
         }

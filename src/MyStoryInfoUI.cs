@@ -27,7 +27,7 @@ public class MyStoryInfoUI : MonoBehaviour
         set
         {
             // Every assignment resets part to 1, so it always ends up recomputed for the new node.
-            int crash = 0;
+            int nouse = 0;
             part = 1;
             MyStoryNode store = node_;
             MyCurrentShowStoryStorage st = new MyCurrentShowStoryStorage();            
@@ -40,7 +40,7 @@ public class MyStoryInfoUI : MonoBehaviour
                 Resources.UnloadUnusedAssets();
             }
             node_ = value;
-            crash++;
+            nouse++;
             if (node_ != null && node_.story != null)
             {
                 story_type_label.text = node_.story.story_catagory.ToString();
@@ -77,11 +77,11 @@ public class MyStoryInfoUI : MonoBehaviour
                                     if (s2[i].Contains(".jpg") == true)
                                     {
                                         string[] s3 = s2[i].Split('/');
-                                        crash++;
+                                        nouse++;
                                         string name_ = s3[s3.Length - 1].ToLower();
                                         if (name == name_)
                                         {
-                                            crash++;
+                                            nouse++;
                                             Texture t = ab.LoadAsset(s2[i]) as Texture;
                                             node_.story.story_cover = t;
                                             if (node_.story.story_cover != null)
@@ -109,12 +109,12 @@ public class MyStoryInfoUI : MonoBehaviour
                     // gives 25; it is clamped to 0..100 below, and an empty items list would
                     // divide by zero.
                     int jindu = m.reading_pos * 100 / to_check.items.Count;
-                    crash++;
+                    nouse++;
                     if (jindu < 0)
                     {
                         jindu = 0;
                     }
-                    crash++;
+                    nouse++;
                     if (jindu > 100)
                     {
                         jindu = 100;
@@ -137,7 +137,7 @@ public class MyStoryInfoUI : MonoBehaviour
                     story_name_label.text = node_.story.story_name.Replace("  ", " ");
                     // 3000 is added to the stored reader count before display.
                     story_readers_label.text = (st.read_users + 3000).ToString();
-                    crash++;
+                    nouse++;
                     story_info_label.text = node_.story.story_info;
                     part_label.gameObject.SetActive(false);
                 }
@@ -156,17 +156,17 @@ public class MyStoryInfoUI : MonoBehaviour
                         if (st.IsInReading() == true)
                         {
                             find_reading_part = true;
-                            crash++;
+                            nouse++;
                             part = j + 1;
                             for (int k = 0; k < all_count; k++)
                             {
                                 if (j != k)
                                 {
-                                    crash++;
+                                    nouse++;
                                     one_part = to_check.GetStoryAtPos(k);
                                     st.InitStory(one_part.story_name);
                                     st.reading_pos = MyCurrentShowStoryStorage.START_READING_POS;
-                                    crash++;
+                                    nouse++;
                                     st.is_opened_once = false;
                                 }
                             }
@@ -182,13 +182,13 @@ public class MyStoryInfoUI : MonoBehaviour
                         for (int j = 0; j < all_count; j++)
                         {
                             MyStorySingle one_part = to_check.GetStoryAtPos(j);
-                            crash++;
+                            nouse++;
                             st.InitStory(one_part.story_name);
                             if (st.AlreadyReadyDone() == true &&
                                 j != all_count - 1)
                             {
                                 part = j + 2;
-                                crash++;
+                                nouse++;
                             }
                         }
                     }
@@ -199,15 +199,15 @@ public class MyStoryInfoUI : MonoBehaviour
                     MyStorySingle one_single = to_check.GetStoryAtPos(part - 1);
                     MyCurrentShowStoryStorage st_temp = new MyCurrentShowStoryStorage();
                     st_temp.InitStory(one_single.story_name);
-                    int Jd = (st_temp.reading_pos * 100) / one_single.items.Count;
-                    if (Jd < 0)
+                    int jindu = (st_temp.reading_pos * 100) / one_single.items.Count;
+                    if (jindu < 0)
                     {
-                        Jd = 0;
+                        jindu = 0;
                     }
-                    crash++;
-                    if (Jd > 100)
+                    nouse++;
+                    if (jindu > 100)
                     {
-                        Jd = 100;
+                        jindu = 100;
                     }
                     if (jindu_label != null)
                     {
@@ -220,7 +220,7 @@ public class MyStoryInfoUI : MonoBehaviour
                         }
                         else
                         {
-                            jindu_label.text = Jd.ToString() + "%";
+                            jindu_label.text = jindu.ToString() + "%";
                         }
                     }
 
@@ -228,7 +228,7 @@ public class MyStoryInfoUI : MonoBehaviour
                     MyCurrentShowStoryStorage st_temp2 = new MyCurrentShowStoryStorage();
                     st_temp2.InitStory(one_single.story_name);
                     story_readers_label.text = (3000 + st_temp2.read_users).ToString();
-                    crash++;
+                    nouse++;
                     if (one_single.story_cover != null)
                     {
                         story_texture.mainTexture = one_single.story_cover;
@@ -252,7 +252,7 @@ public class MyStoryInfoUI : MonoBehaviour
 
     void OnClicked_()
     {
-        int crash = 0;
+        int nouse = 0;
         float k = 0f;
         if (node_ != null && node_.story != null)
         {
@@ -264,7 +264,7 @@ public class MyStoryInfoUI : MonoBehaviour
                 MyLoadingUI.instance.cb_finished = true;
                 return;
             }
-            crash++;
+            nouse++;
             MyDialogControlBottomUI.instance.current_node = story_node;
             MyCurrentShowStoryStorage st = new MyCurrentShowStoryStorage();
             st.InitStory(node_.story.story_name);
@@ -276,7 +276,7 @@ public class MyStoryInfoUI : MonoBehaviour
                 MyAd.instance.JudgeAndShowAdmobInterstitial_2();
             }
             st.is_opened_once = true;
-            crash += (int)k;
+            nouse += (int)k;
             // Series are opened one step past the start position.
             if (node_.story.story_type == MyStoryType.SERIES)
             {
@@ -284,7 +284,7 @@ public class MyStoryInfoUI : MonoBehaviour
             }
             MyDialogControl.instance.OpenStory(node_, part);
             MyStorySelectUI.instance.Close();
-            crash += (int)k;
+            nouse += (int)k;
         }
     }
 

@@ -18,7 +18,7 @@ public class GuessThePicsTests : GameTest
     // Taps the first unused tile that shows the letter.
     static string Tap(char c)
     {
-        int i = tiles.items.FindIndex(t => t.CanCick_ && t.Zimu == c.ToString());
+        int i = tiles.items.FindIndex(t => t.CanClick_ && t.Zimu == c.ToString());
         Assert.True(i >= 0, "no tile " + c);
         return Run("MyGuessThePic_PickableUI.items[" + i + "].OnClicked");
     }
@@ -60,7 +60,7 @@ public class GuessThePicsTests : GameTest
         Assert.Equal("01_bat", ui.pic_texture.mainTexture.name);
         Assert.Equal("___", Slots());
         Assert.Equal("ABT", string.Concat(tiles.items.Select(t => t.Zimu).OrderBy(z => z)));
-        Assert.All(tiles.items, t => Assert.True(t.gameObject.activeSelf && t.CanCick_));
+        Assert.All(tiles.items, t => Assert.True(t.gameObject.activeSelf && t.CanClick_));
     }
 
     [Fact]
@@ -73,7 +73,7 @@ public class GuessThePicsTests : GameTest
         Assert.Equal(1, tiles.items.Count(t => t.gameObject.activeSelf));
         Run("MyGuessThePics_RealNamesUI.real_name_items[0].OnClicked");
         Assert.Equal("_B_", Slots());
-        Assert.True(tiles.items.Single(t => t.Zimu == "T").CanCick_);
+        Assert.True(tiles.items.Single(t => t.Zimu == "T").CanClick_);
         Tap('A');
         Assert.Equal("AB_", Slots());
         Run("MyGuessThePics_RealNamesUI.real_name_items[2].OnClicked");
@@ -128,7 +128,7 @@ public class GuessThePicsTests : GameTest
         Open();
         Assert.Contains("[sound] Guess_error_sound", Spell("TAB"));
         Assert.Equal("___", Slots());
-        Assert.All(tiles.items, t => Assert.True(t.gameObject.activeSelf && t.CanCick_));
+        Assert.All(tiles.items, t => Assert.True(t.gameObject.activeSelf && t.CanClick_));
         Assert.False(ui.show_hint_trans.gameObject.activeSelf);
         Spell("TAB");
         Assert.True(ui.show_hint_trans.gameObject.activeSelf);
