@@ -192,7 +192,7 @@ public class MyDialogControl : MonoBehaviour {
         older_load_done = true;
 
         // With nothing read yet, the first line is shown automatically.
-        if (MyCurrentShowStory.instance.mcsss.reading_pos == 0) {
+        if (MyCurrentShowStory.instance.mcsss.reading_pos == MyCurrentShowStoryStorage.START_READING_POS) {
             OnNextClicked(0);
         }
 

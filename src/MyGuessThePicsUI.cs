@@ -268,7 +268,7 @@ public class MyGuessThePicsUI: MonoBehaviour
 
         // Splits the cycle evenly across the emojis. An empty emojis array gives infinity here,
         // but the loops below then do nothing.
-        float one_time = time / (float) emojis.Length;
+        float one_time = time / emojis.Length;
         float bck_speed = 1f / time;
 
         // Runs until stopped by name. Open and Close stop it with StopCoroutine("middle_flash"),
@@ -287,7 +287,7 @@ public class MyGuessThePicsUI: MonoBehaviour
                     // one_time is 0.5, so at t = 1.2, t_num is 2 and t_seg is 0.2, giving emoji 2
                     // alpha 0.4. Emojis before it are fully shown and those after it are hidden.
                     int t_num = (int)(t / one_time);
-                    float t_seg = t - ((float)t_num * one_time);
+                    float t_seg = t - t_num * one_time;
                     for (int i = 0; i < emojis.Length; i++)
                     {
                         if (i < t_num)
@@ -326,7 +326,7 @@ public class MyGuessThePicsUI: MonoBehaviour
                     // Same indexing as the fade-in half, but inverted. Earlier emojis are hidden
                     // and later ones stay visible, so the row disappears left to right.
                     int t_num = (int)(t / one_time);
-                    float t_seg = t - ((float)t_num * one_time);
+                    float t_seg = t - t_num * one_time;
                     for (int i = 0; i < emojis.Length; i++)
                     {
                         if (i < t_num)
