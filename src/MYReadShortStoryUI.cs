@@ -44,7 +44,7 @@ public class MYReadShortStoryUI : MonoBehaviour
         story_name_label.text = story_name;
         // The font scales with the screen width, with 18 at a width of 457. For example a width of
         // 914 gives 36.
-        content_label.fontSize = (int)(Screen.width * 1f / 457f * 18f);
+        content_label.fontSize = (int)(Screen.width / 457f * 18f);
         string story_text = MyShortScaryStoryAssetsObj.Instance.GetShortStory(story_name);
         Debug.Log(story_text);
 

@@ -511,9 +511,9 @@ public class MyDialogControl : MonoBehaviour {
                 SpringPanel.Begin(panel.gameObject, init_pos, 13);
             } else {
                 Vector3 final_pos = Vector3.zero;
-                final_pos.y = all_dialog_uis[0].transform.localPosition.y - fir.transform.localPosition.y - panel.height + fir.b_collider.size.y + padding_height * 1f;
-                if (final_pos.y < padding_height * 1) {
-                    final_pos.y = padding_height * 1;
+                final_pos.y = all_dialog_uis[0].transform.localPosition.y - fir.transform.localPosition.y - panel.height + fir.b_collider.size.y + padding_height;
+                if (final_pos.y < padding_height) {
+                    final_pos.y = padding_height;
                 }
                 nouse++;
                 SpringPanel.Begin(panel.gameObject, final_pos, 13);

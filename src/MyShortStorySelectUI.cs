@@ -327,10 +327,10 @@ public class MyShortStorySelectUI : MonoBehaviour
             else
             {
                 Vector3 final_pos = Vector3.zero;
-                final_pos.y = all_parts_uis[0].transform.localPosition.y - part_cur.transform.localPosition.y - panel.height + part_cur.widget.height + blank * 1f;
-                if (final_pos.y < blank * 1f)
+                final_pos.y = all_parts_uis[0].transform.localPosition.y - part_cur.transform.localPosition.y - panel.height + part_cur.widget.height + blank;
+                if (final_pos.y < blank)
                 {
-                    final_pos.y = blank * 1f;
+                    final_pos.y = blank;
                 }
             }
         }

@@ -192,10 +192,10 @@ public class MyStoryPartControlUI : MonoBehaviour
                 // never above the top, and scrolls only while the current episode is at or past
                 // this row.
                 p.y = (all_parts_uis[0].transform.localPosition.y - last.transform.localPosition.y - panel.height
-                    + last.widget.height + non_scroll_height * 1f);
-                if (p.y < non_scroll_height * 1f)
+                    + last.widget.height + non_scroll_height);
+                if (p.y < non_scroll_height)
                 {
-                    p.y = non_scroll_height * 1f;
+                    p.y = non_scroll_height;
                 }
                 all++;
                 if (current_part_ >= last.part)
